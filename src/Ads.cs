@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so adding it changes no behaviour.
+/// </summary>
+public class Ads : MonoBehaviour
+{
+
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class Billboard : MonoBehaviour
+{
+    public enum RotationMethod { WillRenderObject, LateUpdate, Update, Awake, Start, OnEnable }
+    public enum RotationType { CloneRotation, RotateTowards }
+
+    public RotationMethod rotateOn;
+    public RotationType rotationType;
+    public bool rotateInEditMode = true;
+
+    public bool rotatePitch = true;
+    public bool rotateRoll;
+    public float roll;
+    public Vector3 offset;
+
+    void OnEnable()
+    {
+        if (rotateOn == RotationMethod.OnEnable)
+            Rotate();
+    }
+
+    void Awake()
+    {
+        if (rotateOn == RotationMethod.Awake)
+            Rotate();
+    }
+
+    void Start()
+    {
+        if (rotateOn == RotationMethod.Start)
+            Rotate();
+    }
+
+    void LateUpdate()
+    {
+        if (rotateOn == RotationMethod.LateUpdate)
+            Rotate();
+    }
+
+    void Update()
+    {
+        if (rotateOn == RotationMethod.Update)
+            Rotate();
+    }
+
+    void OnWillRenderObject()
+    {
+#if UNITY_EDITOR
+        if (rotateOn != RotationMethod.WillRenderObject && Application.isPlaying)
+#else
+        if(rotateOn != RotationMethod.WillRenderObject)
+#endif
+            return;
+        Rotate();
+    }
+
+    void Rotate()
+    {
+        if (!Camera.current)
+            return;
+
+        var camRot = Camera.current.transform.rotation;
+        var camPos = Camera.current.transform.position;
+
+        switch (rotationType)
+        {
+            case RotationType.CloneRotation:
+            transform.rotation = camRot;
+            break;
+            case RotationType.RotateTowards:
+            transform.rotation = Quaternion.LookRotation(transform.position - camPos, Vector3.up);
+            break;
+        }
+
+        Vector3 rot = transform.eulerAngles;
+
+        if (!rotatePitch)
+            rot.x = 0;
+
+        if (!rotateRoll)
+            rot.z = roll;
+
+        transform.eulerAngles = rot;
+
+        if (transform.parent && offset != Vector3.zero)
+        {
+            transform.position = transform.parent.position
+                + (transform.rotation * offset);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Settings for one scheduled notification; sound, vibration and light default to on.
+/// </summary>
+public class NotificationParams
+{
+	public int Id;
+
+	public TimeSpan Delay;
+
+	public string Title;
+
+	public string Message;
+
+	public string Ticker;
+
+	public NotificationIcon SmallIcon;
+
+	public Color SmallIconColor;
+
+	public string LargeIcon;
+
+	public bool Sound = true;
+
+	public bool Vibrate = true;
+
+	public bool Light = true;
+}

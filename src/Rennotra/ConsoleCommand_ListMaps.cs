@@ -1,0 +1,27 @@
+using System;
+using UnityEngine.SceneManagement;
+
+namespace Rennotra
+{
+public class ConsoleCommand_ListMaps : ConsoleCommand
+{
+    public override void Execute(string inputTxt)
+    {
+        // Matching is exact and case-sensitive, so any spelling not listed here is not recognised.
+        name = new string[]{"list scenes", "list all scenes", "list maps", "list all maps", "all scenes", "all maps", "list scenes", "list maps"};
+
+        if(!CanExecute(inputTxt))
+            return;
+
+        // SceneManager.sceneCount counts the scenes loaded now, not every scene in the build
+        // settings.
+        for(int i = 0; i < SceneManager.sceneCount; i++)
+        {
+            var sceneName = SceneManager.GetSceneAt(i).name;
+            Console.Log(sceneName);
+        }
+
+        Console.instance.tempConsoleOutput = "All scenes listed";
+    }
+}
+}
