@@ -52,6 +52,16 @@ public class Challenges : MonoBehaviour
 
         foreach (ShipSkin skin in The.gameLogic.shipSkins)
         {
+            // Only counter challenges are met here: GetProgress gives 0 for the kinds with no
+            // counter (None, the social kinds, days in a row). The popups come at ResetGame.
+            double progress = GetProgress(skin.challengeType);
+            if (Var.boughtShips.Contains(skin.name) == false && progress > 0 && progress >= skin.challengeValue)
+            {
+                The.guiControl.shopMenu.UnlockSkin(skin);
+
+                The.guiControl.mainScreen.shopExclamationMark.SetActive(true);
+                unlockedShips.Add(skin);
+            }
         }
     }
 

@@ -40,7 +40,7 @@ public class DuckyPopup : MenuScreen
 		else
 		{
 			Var.secondCurrency -= shipSkin.skin.price;
-			The.shopMenu.BuySkin(shipSkin.skin);
+			The.shopMenu.BuySkin(shipSkin.skin, false);
 			Var.selectedShipName = shipSkin.skin.name;
 			The.guiControl.gameOverBuyBoatButton.GetComponent<UnityEngine.UI.Button>().interactable = false;
 			CompletePurchase();

@@ -1311,7 +1311,7 @@ public class GuiControl : MonoBehaviour
 				// Fraction of the level covered, found from the player's z position. Example: z
 				// 300 over a level distance of 1000 gives 0.3, which falls in the 20 to 40 percent
 				// band.
-				float _levelLength = The.playerControl.transform.position.z / Var.levelCompleteDistance;
+				float _levelLength = (float)(The.playerControl.transform.position.z / Var.levelCompleteDistance);
 				int _intertitialPoints = Var.interstitialGain0to20;
 				if (_levelLength < 0.2f)
 					_intertitialPoints = Var.interstitialGain0to20;
@@ -1552,7 +1552,7 @@ public class GuiControl : MonoBehaviour
 	{
 		ShopMenu.tryBoat = skinToTry.name;
 		gameOverTryBoatButton.SetActive(true);
-		gameOverTryBoatName.text = Lang.Instance().getWord("Try") + skinToTry.shipTitle;
+		gameOverTryBoatName.text = Lang.Instance().getWord("TRY") + skinToTry.shipTitle;
 		InstantiateBoatOnButton(skinToTry, gameOverTryButtonGraphicsHolder);
 	}
 

@@ -9,7 +9,10 @@ public enum GameState {
     ReviveCutscene,
     GameOver,
     GameOverCoinsCollected,
-    LevelComplete
+    LevelComplete,
+    MainMenu,
+    Gameplay,
+    Counter
 };
 
 public enum TrackPieceType {

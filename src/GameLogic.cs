@@ -76,7 +76,6 @@ public class GameLogic : MonoBehaviour {
 		if (Var.lastDay != dayToday) {
 			NewDayDetected ();
 		}
-		Var.lastDay = dayToday;
 		Var.SaveData ();
 	}
 

@@ -49,9 +49,7 @@ public class Lang {
         cn.Add("RAMP JUMP BOOST", "斜坡跳升");
         cn.Add("TUTORIAL SLOWDOWN", "教程速度变慢");
         cn.Add("AIR SENSITIVITY", "空气灵敏感");
-        // Keys compare case-sensitively, so this Chinese entry matches only the exact key
-        // "Acceleration".
-        cn.Add("Acceleration", "加速");
+        cn.Add("ACCELERATION", "加速");
         cn.Add("MINIMUM SPEED", "最低速度");
         cn.Add("MAX TURN ANGLE", "最大转角");
         cn.Add("DRAG", "拖动");

@@ -129,7 +129,7 @@ public class MissionObjectUI : MonoBehaviour
 
             // In the menu state the all-complete check is skipped, so the celebration plays only
             // after a run.
-            if(The.gameLogic.gameState != GameState.Menu)
+            if(The.gameLogic.gameState != GameState.MainMenu)
                 CheckAllComplete();
         }
     }

@@ -117,7 +117,7 @@ public class MissionScreen : MenuScreen
 
         The.guiControl.HideProgressBar();
 
-        if (The.gameLogic.gameState != GameState.Menu)
+        if (The.gameLogic.gameState != GameState.MainMenu)
         {
             The.guiControl.HideCurrency();
 
@@ -156,7 +156,7 @@ public class MissionScreen : MenuScreen
         if (incrementTimerCoroutine != null)
             StopCoroutine(incrementTimerCoroutine);
 
-        if (The.gameLogic.gameState == GameState.Menu)
+        if (The.gameLogic.gameState == GameState.MainMenu)
         {
             The.guiControl.UnhideProgressBar();
         }

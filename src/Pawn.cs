@@ -431,7 +431,7 @@ public class Pawn : MonoBehaviour {
     private float GetForceSpeed() {
         // The bonus grows linearly from 0 to 2.5 over levelCompleteDistance past
         // boostCancelDistance. Halfway there, force = speed * (6 + 1.25) + perfectBoost.
-        float distance = Mathf.Lerp(0, distanceBoostMax, Mathf.Clamp01((transform.position.z - boostCancelDistance) / Var.levelCompleteDistance));
+        float distance = Mathf.Lerp(0, distanceBoostMax, Mathf.Clamp01((float)((transform.position.z - boostCancelDistance) / Var.levelCompleteDistance)));
         return speed * (speedMultiplier + distance) + perfectBoost;
     }
     private void CollideWithTrackSide() {
@@ -728,9 +728,8 @@ public class Pawn : MonoBehaviour {
                     }
                 }
 
-                // Arguments are (value 12, min 25, max mag), so this returns 25 when mag ≥ 25 and
-                // otherwise mag.
-                float velocity = Mathf.Clamp(12, 25, (mag));
+                // The knock-back follows the impact speed, kept within 12..25.
+                float velocity = Mathf.Clamp(mag, 12, 25);
                 rb.velocity = Vector3.zero;
                 rb.AddForce(obstacleDir * 2.25f * velocity);
                 if(this is PlayerControl)

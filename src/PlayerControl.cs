@@ -308,7 +308,7 @@ public class PlayerControl : Pawn
 
                     Var.totalDistance += 10;
 
-                    The.guiControl.AddDistance(distance * 10);
+                    The.guiControl.AddDistance((float)(distance * 10));
                 }
 
                 if (inAir)

@@ -247,7 +247,7 @@ public class ShipSkin : MonoBehaviour
 	{
 		foreach (BoatPower power in powers)
 		{
-			if (power.type != BoatPower.Type.Nothing)
+			if (power.type != BoatPower.Type.None)
 			{
 				return true;
 			}

@@ -260,7 +260,7 @@ public class ShopMenu : MenuScreen
 	/// </summary>
 	public void TryBoatSelected ()
 	{
-		if (The.gameLogic.gameState == GameState.NewRun)
+		if (The.gameLogic.gameState == GameState.MainMenu)
 		{
 			trySkin = currentSkin;
 			Var.tempSelectedShip = currentSkin.name;

@@ -65,7 +65,7 @@ public class UIShipSkin : MonoBehaviour {
 		}
 
 		foreach (BoatPower p in skin.powers) {
-			if (p.type != BoatPower.PowerType.None) {
+			if (p.type != BoatPower.Type.None) {
 				PowerDescription desc = (PowerDescription)Instantiate (powerDescTemplate, powerDescriptionHolder);
 				desc.transform.localPosition = Vector3.zero;
 				desc.transform.localScale = Vector3.one;

@@ -46,7 +46,7 @@ public class Var
     public static bool tutorialCompleted = false;
     public static bool firstRunEver = true;
 
-    public static bool telbetorGdprOptIn = false;
+    public static bool ketchappGdprOptIn = false;
     public static bool needsSpecialBoatPopup = false;
     public static bool needsRateUsPopup = false;
     public static bool rateUsPopUpShown = false;
@@ -82,8 +82,8 @@ public class Var
 
     public static string savePath = Application.persistentDataPath + "/saveData.bin";
 
-    public static int telbetorSquareWaitTime = 6;
-    public static int telbetorSquareWaits = 0;
+    public static int ketchappSquareWaitTime = 6;
+    public static int ketchappSquareWaits = 0;
 
     public static float tileLength = 28;
 
@@ -186,9 +186,9 @@ public class Var
     public static bool rennotraInstagramFollow = false;
     public static bool rennotraTwitterFollow = false;
 
-    public static bool telbetorFbFollow = false;
-    public static bool telbetorInstagramFollow = false;
-    public static bool telbetorTwitterFollow = false;
+    public static bool ketchappFbFollow = false;
+    public static bool ketchappInstagramFollow = false;
+    public static bool ketchappTwitterFollow = false;
 
     //url links
     public static string playStoreLink = "https://play.google.com/store/apps/details?id=com.example.boatgame";
@@ -301,9 +301,9 @@ public class Var
 
     }
 
-    public static bool TelbetorFollowAvailable()
+    public static bool KetchappFollowAvailable()
     {
-        return (!telbetorFbFollow || !telbetorInstagramFollow || !telbetorTwitterFollow);
+        return (!ketchappFbFollow || !ketchappInstagramFollow || !ketchappTwitterFollow);
     }
 
     public static bool RennotraFollowAvailable()

@@ -297,7 +297,7 @@ public class StoreCard : MonoBehaviour {
 				}
 			}
 
-			if (data.skin.powers != null && data.skin.powers.Count > 0 && data.skin.powers [0].type != Power.Type.None) {
+			if (data.skin.powers != null && data.skin.powers.Count > 0 && data.skin.powers [0].type != BoatPower.Type.None) {
 				powerDescription.gameObject.SetActive(true);
 				powerDescription.SetPower( data.skin.powers [0]);
 			}

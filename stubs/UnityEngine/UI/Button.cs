@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.UI.Button: a control whose click invokes its onClick event.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI {
+	public class Button : Selectable, IPointerClickHandler {
+		[Serializable]
+		public class ButtonClickedEvent : UnityEvent {
+		}
+
+		[SerializeField]
+		ButtonClickedEvent m_OnClick = new ButtonClickedEvent ();
+
+		public ButtonClickedEvent onClick => m_OnClick;
+
+		public virtual void OnPointerClick (PointerEventData eventData) {
+			if (!IsActive () || !IsInteractable ())
+				return;
+			m_OnClick.Invoke ();
+		}
+	}
+}
