@@ -912,6 +912,10 @@ public class GuiControl : MonoBehaviour
 		{
 			DoDoublePoints();
 		}
+		else
+		{
+			RewardedVideo.Show("double_coins", DoDoublePoints);
+		}
 		DisableInteractivity();
 	}
 
@@ -1787,6 +1791,7 @@ public class GuiControl : MonoBehaviour
 
 	public void GemsForAds()
 	{
+		RewardedVideo.Show("gems", GemsForAdsCallback);
 		DisableInteractivity();
 	}
 

@@ -252,6 +252,7 @@ public class ShopMenu : MenuScreen
 	{
 		tryBoat = currentSkin.name;
 		trySkin = currentSkin;
+		RewardedVideo.Show("try_boat", TryBoatSelected);
 	}
 
 	/// <summary>

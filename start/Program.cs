@@ -1,6 +1,137 @@
-// The host: plays Unity's part for the game's scripts (the scene "Game" is built in a later part).
+// The host: plays Unity's part for the game's scripts. It builds the scene "Game", runs frames on
+// the simulated clock and reads the player's input, one command a line, from a script file or
+// standard input. What the game logs is printed as it comes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
 public static class Program {
+	const float Frame = 1f / 60f;
+
+	static Vector2 touch = new Vector2 (Screen.width / 2f, Screen.height / 2f);
+	static bool held;
+
 	public static int Main (string[] args) {
+		TextReader input = args.Length > 0 ? new StreamReader (args[0]) : Console.In;
+		Scene.Register ();
+		Host.LoadScene ("Game");
+		string line;
+		while (!Host.quitRequested && (line = input.ReadLine ()) != null) {
+			line = line.Trim ();
+			if (line.Length == 0 || line.StartsWith ("#"))
+				continue;
+			Host.output.WriteLine ("> " + line);
+			Run (line);
+		}
 		return 0;
+	}
+
+	static void Run (string line) {
+		int space = line.IndexOf (' ');
+		string command = space < 0 ? line : line.Substring (0, space);
+		string argument = space < 0 ? "" : line.Substring (space + 1).Trim ();
+		switch (command) {
+		case "wait":
+			Host.Run (float.Parse (argument, CultureInfo.InvariantCulture), Frame);
+			break;
+		case "hold":
+			Touch (true);
+			break;
+		case "release":
+			Touch (false);
+			break;
+		case "tap":
+			Touch (true);
+			Touch (false);
+			break;
+		case "drag":
+			Drag (float.Parse (argument, CultureInfo.InvariantCulture));
+			break;
+		case "click":
+			Click (argument);
+			break;
+		case "key":
+			Key ((KeyCode)Enum.Parse (typeof (KeyCode), argument, true));
+			break;
+		case "console":
+			Rennotra.Console.isEnabled = true;
+			Rennotra.Console.instance.Submit (argument);
+			Rennotra.Console.isEnabled = false;
+			Host.Step (Frame);
+			break;
+		case "show":
+			Show ();
+			break;
+		case "quit":
+			Application.Quit ();
+			break;
+		default:
+			Host.output.WriteLine ("unknown command: " + line);
+			break;
+		}
+	}
+
+	static void Touch (bool down) {
+		held = down;
+		Host.SetTouch (held, touch);
+		Host.Step (Frame);
+	}
+
+	// Moves the finger dx pixels sideways over 0.2 s, pressing it first if it is up and lifting it after.
+	static void Drag (float dx) {
+		bool wasHeld = held;
+		if (!wasHeld)
+			Touch (true);
+		for (int i = 0; i < 12; i++) {
+			touch.x += dx / 12f;
+			Host.SetTouch (true, touch);
+			Host.Step (Frame);
+		}
+		if (!wasHeld)
+			Touch (false);
+	}
+
+	static void Key (KeyCode key) {
+		Host.SetKey (key, true);
+		Host.Step (Frame);
+		Host.SetKey (key, false);
+		Host.Step (Frame);
+	}
+
+	// Clicks the first active object of that name that takes the click.
+	static void Click (string name) {
+		bool clicked = UnityEngine.Object.FindObjectsOfType<Transform> ().Any (t => t.name == name && Host.Click (t.gameObject));
+		Host.output.WriteLine (clicked ? "clicked " + name : "nothing to click: " + name);
+		Host.Step (Frame);
+	}
+
+	// The open screens with the texts and buttons they show, then the player's numbers.
+	static void Show () {
+		var groups = new Dictionary<string, List<string>> ();
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text> ())
+			if (!string.IsNullOrEmpty (t.text))
+				Group (groups, t).Add ("\"" + t.text + "\"");
+		foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button> ())
+			if (b.interactable)
+				Group (groups, b).Add ("[" + b.name + "]");
+		var open = UnityEngine.Object.FindObjectsOfType<MenuScreen> ().Select (s => s.name).ToList ();
+		Host.output.WriteLine ("screens: " + string.Join (", ", open));
+		foreach (var group in groups)
+			Host.output.WriteLine ("  " + group.Key + ": " + string.Join (" ", group.Value));
+		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "state: {0}  level: {1}  coins: {2}  run coins: {3}  gems: {4}",
+			The.gameLogic != null ? The.gameLogic.gameState.ToString () : "-", Var.startingLevel, Var.totalScore, Var.score, Var.secondCurrency));
+	}
+
+	// Texts and buttons are listed under the screen they are on, the rest under "hud".
+	static List<string> Group (Dictionary<string, List<string>> groups, Component c) {
+		MenuScreen screen = c.GetComponentInParent<MenuScreen> ();
+		string key = screen != null ? screen.name : "hud";
+		if (!groups.TryGetValue (key, out List<string> list))
+			groups[key] = list = new List<string> ();
+		return list;
 	}
 }

@@ -14,6 +14,7 @@ namespace UnityEngine {
 		}
 	}
 
+	[System.Serializable]
 	public class AnimationCurve {
 		// Kept sorted by time.
 		List<Keyframe> list = new List<Keyframe>();

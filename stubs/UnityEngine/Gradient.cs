@@ -14,6 +14,7 @@ namespace UnityEngine {
 		public GradientAlphaKey (float alpha, float time) { this.alpha = alpha; this.time = time; }
 	}
 
+	[System.Serializable]
 	public class Gradient {
 		// A new gradient is plain opaque white, as in Unity.
 		public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };

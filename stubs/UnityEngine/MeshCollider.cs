@@ -116,7 +116,7 @@ namespace UnityEngine {
 				float dist = diff.magnitude;
 				float d;
 				Vector3 n;
-				if (now * side < 0f && (diff - tri.normal * now).sqrMagnitude < 1e-5f) {
+				if (now * side < 0f && Through (from, p, before, now, tri)) {
 					d = r + Mathf.Abs (now);
 					n = tri.normal * side;
 				} else {
@@ -130,6 +130,13 @@ namespace UnityEngine {
 				}
 			}
 			return depth > -Physics.contactOffset;
+		}
+
+		// Whether the centre's path went through the triangle itself, not only through its plane (as
+		// it does past the triangle's edge, going over a crest).
+		static bool Through (Vector3 from, Vector3 to, float before, float now, Triangle tri) {
+			Vector3 c = Vector3.Lerp (from, to, before / (before - now));
+			return (Geometry.ClosestOnTriangle (c, tri.a, tri.b, tri.c) - c).sqrMagnitude < 1e-5f;
 		}
 	}
 }
