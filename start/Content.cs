@@ -79,7 +79,7 @@ static class Content {
 		yacht.powers.Add (new BoatPower { type = BoatPower.Type.CoinMagnet, value = 8 });
 		ShipSkin racer = Boat ("Racer", "Racer", "Built for winners", 500);
 		racer.challengeType = ChallengeType.Wins;
-		racer.challengeValue = 3;
+		racer.challengeValue = 1;
 		ShipSkin tugboat = Boat ("Tugboat", "Tugboat", "Slow and steady", 600);
 		tugboat.challengeType = ChallengeType.PlayDaysInARow;
 		tugboat.challengeValue = 3;

@@ -173,7 +173,7 @@ static partial class Gui {
 		gui.freeUpgradeButton = Place ("FreeUpgradeButton", contents, 0f, -550f).gameObject;
 	}
 
-	// The store: a daily deal, three gem packs, free gems for an ad or every few hours, and no ads.
+	// The store: a daily deal (a boat), three gem packs, free gems for an ad or every few hours, and no ads.
 	static void Store (RectTransform canvas) {
 		StoreScreen store = NewScreen<StoreScreen> ("Store", canvas);
 		NewButton ("CloseStore", store.transform, -350f, 650f, store, "Back");
@@ -204,8 +204,8 @@ static partial class Gui {
 			Offer ("GemsMedium", "gems_medium", 0, 300, null),
 			Offer ("GemsLarge", "gems_large", 0, 1000, null)
 		};
+		// The daily deal is one of the boats not owned yet, for gems or tried for an ad.
 		store.dailyOffers = new[] {
-			Offer ("DailyDeal", "daily_deal", 5000, 50, null),
 			Offer ("DailySpeedboat", null, 0, 0, Content.speedboat),
 			Offer ("DailyDucky", null, 0, 0, Content.ducky)
 		};

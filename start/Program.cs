@@ -57,6 +57,9 @@ public static class Program {
 		case "key":
 			Key ((KeyCode)Enum.Parse (typeof (KeyCode), argument, true));
 			break;
+		case "slide":
+			Slide (argument);
+			break;
 		case "console":
 			Rennotra.Console.isEnabled = true;
 			Rennotra.Console.instance.Submit (argument);
@@ -81,7 +84,8 @@ public static class Program {
 		Host.Step (Frame);
 	}
 
-	// Moves the finger dx pixels sideways over 0.2 s, pressing it first if it is up and lifting it after.
+	// Moves the finger dx pixels sideways over 0.2 s, pressing it first if it is up and lifting it
+	// after (the next touch then comes down where this one did).
 	static void Drag (float dx) {
 		bool wasHeld = held;
 		if (!wasHeld)
@@ -91,8 +95,10 @@ public static class Program {
 			Host.SetTouch (true, touch);
 			Host.Step (Frame);
 		}
-		if (!wasHeld)
+		if (!wasHeld) {
 			Touch (false);
+			touch.x -= dx;
+		}
 	}
 
 	static void Key (KeyCode key) {
@@ -109,6 +115,17 @@ public static class Program {
 		Host.Step (Frame);
 	}
 
+	// Moves the active slider of that name to the value, as a finger dragging it would.
+	static void Slide (string argument) {
+		int space = argument.LastIndexOf (' ');
+		string name = argument.Substring (0, space);
+		Slider slider = UnityEngine.Object.FindObjectsOfType<Slider> ().FirstOrDefault (s => s.name == name && s.interactable);
+		if (slider != null)
+			slider.value = float.Parse (argument.Substring (space + 1), CultureInfo.InvariantCulture);
+		Host.output.WriteLine (slider != null ? "slid " + name + " to " + slider.value.ToString (CultureInfo.InvariantCulture) : "nothing to slide: " + name);
+		Host.Step (Frame);
+	}
+
 	// The open screens with the texts and buttons they show, then the player's numbers.
 	static void Show () {
 		var groups = new Dictionary<string, List<string>> ();
@@ -122,8 +139,11 @@ public static class Program {
 		Host.output.WriteLine ("screens: " + string.Join (", ", open));
 		foreach (var group in groups)
 			Host.output.WriteLine ("  " + group.Key + ": " + string.Join (" ", group.Value));
-		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "state: {0}  level: {1}  coins: {2}  run coins: {3}  gems: {4}",
-			The.gameLogic != null ? The.gameLogic.gameState.ToString () : "-", Var.startingLevel, Var.totalScore, Var.score, Var.secondCurrency));
+		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "state: {0}  level: {1}  coins: {2}  run coins: {3}  gems: {4}  boat: {5}",
+			The.gameLogic != null ? The.gameLogic.gameState.ToString () : "-", Var.startingLevel, Var.totalScore, Var.score, Var.secondCurrency,
+			The.playerControl != null && The.playerControl.GetComponentInChildren<ShipSkin> () != null ? The.playerControl.GetComponentInChildren<ShipSkin> ().name : "-"));
+		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "options: sound {0}  vibration {1}  sensitivity {2}",
+			Audio.enabled ? "on" : "off", Vibration.isEnabled ? "on" : "off", Var.controlSensitivity));
 	}
 
 	// Texts and buttons are listed under the screen they are on, the rest under "hud".

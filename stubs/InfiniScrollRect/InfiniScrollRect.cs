@@ -1,4 +1,4 @@
-// Stand-in for InfiniScrollRect, the shop's looping carousel: its elements are its active children, laid out in a row that wraps around, the one nearest the centre being the closest.
+// Stand-in for InfiniScrollRect, the shop's looping carousel: its elements are its active children, laid out in a row that wraps around, the one nearest the centre being the closest; a finger drags the row.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -73,7 +73,23 @@ public class InfiniScrollRect : MonoBehaviour {
 		position = 0f;
 	}
 
+	// Where the finger was last frame while it drags the row (it went down on the row).
+	[NonSerialized]
+	Vector2? dragFrom;
+
 	void Update () {
+		// The finger drags the row along; let go, the row settles on the closest element.
+		Vector2 touch = Input.mousePosition;
+		if (Input.GetMouseButtonDown (0) && interactable && Holds (touch))
+			dragFrom = touch;
+		if (dragFrom.HasValue && Input.GetMouseButton (0)) {
+			position -= (touch.x - dragFrom.Value.x) / Spacing;
+			dragFrom = touch;
+			scrollSpeed = 0f;
+			AdjustElements (false);
+			return;
+		}
+		dragFrom = null;
 		if (scrollSpeed != 0f) {
 			position -= scrollSpeed * Time.unscaledDeltaTime / Spacing;
 			scrollSpeed *= Mathf.Pow (0.135f, Time.unscaledDeltaTime);
@@ -81,5 +97,10 @@ public class InfiniScrollRect : MonoBehaviour {
 				scrollSpeed = 0f;
 		}
 		AdjustElements (scrollSpeed == 0f);
+	}
+
+	bool Holds (Vector2 screenPoint) {
+		var rect = (RectTransform)transform;
+		return RectTransformUtility.ScreenPointToLocalPointInRectangle (rect, screenPoint, null, out Vector2 local) && rect.rect.Contains (local);
 	}
 }

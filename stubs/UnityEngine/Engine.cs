@@ -185,13 +185,6 @@ namespace UnityEngine {
 					Call (mb, message);
 		}
 
-		// Messages that the whole scene gets, whether the script is enabled or not (OnApplicationPause...).
-		internal static void BroadcastAll (string message, object argument) {
-			foreach (MonoBehaviour mb in behaviours.ToArray ())
-				if (mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy && Has (mb, message))
-					Call (mb, message, argument);
-		}
-
 		internal static void RunInvokes () {
 			foreach (MonoBehaviour mb in behaviours.ToArray ()) {
 				if (mb.invokes.Count == 0 || mb.destroyed || !mb.gameObject.activeInHierarchy)

@@ -68,18 +68,5 @@ namespace UnityEngine {
 			else
 				Input.keysHeld.Remove (key);
 		}
-
-		public static void SetAxis (string axisName, float value) {
-			Input.axes[axisName] = value;
-		}
-
-		// Messages the operating system sends to the whole app.
-		public static void SendApplicationPause (bool paused) {
-			Engine.BroadcastAll ("OnApplicationPause", paused);
-		}
-
-		public static void SendApplicationFocus (bool focused) {
-			Engine.BroadcastAll ("OnApplicationFocus", focused);
-		}
 	}
 }

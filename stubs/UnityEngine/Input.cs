@@ -33,7 +33,6 @@ namespace UnityEngine {
 		static bool mouseHeldLastFrame;
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode> ();
 		static readonly HashSet<KeyCode> keysHeldLastFrame = new HashSet<KeyCode> ();
-		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float> ();
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -57,8 +56,9 @@ namespace UnityEngine {
 			return keysHeld.Contains (key) && !keysHeldLastFrame.Contains (key);
 		}
 
+		// A phone has no keyboard or joystick axes.
 		public static float GetAxis (string axisName) {
-			return axes.TryGetValue (axisName, out float v) ? v : 0f;
+			return 0f;
 		}
 
 		// At the end of a frame, what is held becomes what was held.
