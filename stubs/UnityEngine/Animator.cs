@@ -33,20 +33,5 @@ namespace UnityEngine {
 			playedLayer = layer;
 			playedTime = normalizedTime;
 		}
-
-		// For the host (not Unity API): what the game has set, read-only.
-		public IReadOnlyDictionary<string, bool> bools => boolValues;
-
-		public IReadOnlyDictionary<string, float> floats => floatValues;
-
-		public IReadOnlyCollection<string> pendingTriggers => triggerValues;
-
-		// The state name of the last Play (null before any), its layer (-1 when not given) and its
-		// normalized start time (negative infinity when not given).
-		public string lastPlayedState => playedState;
-
-		public int lastPlayedLayer => playedLayer;
-
-		public float lastPlayedTime => playedTime;
 	}
 }

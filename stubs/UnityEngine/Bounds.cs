@@ -35,8 +35,6 @@ namespace UnityEngine {
 			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
 		}
 
-		public Vector3 ClosestPoint (Vector3 point) { return Vector3.Min(Vector3.Max(point, min), max); }
-
 		public bool IntersectRay (Ray ray) { float d; return IntersectRay(ray, out d); }
 
 		// Slab test. distance is where the ray enters the box, or 0 when it starts inside.

@@ -9,10 +9,6 @@ namespace UnityEngine {
 			Host.Print (message?.ToString () ?? "Null");
 		}
 
-		public static void LogWarning (object message) {
-			Host.Print ("Warning: " + message);
-		}
-
 		public static void LogError (object message) {
 			Host.Print ("Error: " + message);
 		}

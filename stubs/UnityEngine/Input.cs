@@ -44,10 +44,6 @@ namespace UnityEngine {
 			return button == 0 && mouseHeld && !mouseHeldLastFrame;
 		}
 
-		public static bool GetMouseButtonUp (int button) {
-			return button == 0 && !mouseHeld && mouseHeldLastFrame;
-		}
-
 		public static bool GetKey (KeyCode key) {
 			return keysHeld.Contains (key);
 		}

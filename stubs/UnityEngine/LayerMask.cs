@@ -22,11 +22,6 @@ namespace UnityEngine {
 			return -1;
 		}
 
-		public static string LayerToName (int layer) {
-			if (layer < 0 || layer >= 32) return "";
-			return layerNames[layer] ?? "";
-		}
-
 		public static int GetMask (params string[] layerNames) {
 			int m = 0;
 			foreach (string n in layerNames) {

@@ -60,10 +60,5 @@ namespace UnityEngine {
 		public static void SetGlobalFloat (string name, float value) {
 			globalFloats[name] = value;
 		}
-
-		// What SetGlobalFloat set, or 0 (the host reads it).
-		public static float GetGlobalFloat (string name) {
-			return globalFloats.TryGetValue (name, out float value) ? value : 0f;
-		}
 	}
 }

@@ -4,8 +4,6 @@ using System;
 namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
@@ -97,10 +95,6 @@ namespace UnityEngine {
 		public static float MoveTowards (float current, float target, float maxDelta) {
 			if (Abs(target - current) <= maxDelta) return target;
 			return current + Sign(target - current) * maxDelta;
-		}
-
-		public static bool Approximately (float a, float b) {
-			return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), Epsilon * 8f);
 		}
 	}
 }

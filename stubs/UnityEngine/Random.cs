@@ -11,8 +11,6 @@ namespace UnityEngine {
 			return new System.Random();
 		}
 
-		public static void InitState (int seed) { rng = new System.Random(seed); }
-
 		// 0 and 1 both included, as in Unity.
 		public static float value { get { return rng.Next(0, 16777217) / 16777216f; } }
 
