@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 static class Launch {
 	public static string NewSaveFolder () {
@@ -30,5 +31,29 @@ static class Launch {
 				p.Kill ();
 			return output + error.Result;
 		}
+	}
+
+	// A save of a player who has finished the practice race and collected its coins, so the game
+	// opens on the menus: one for the whole test run, copied for each test.
+	static readonly Lazy<string> practised = new Lazy<string> (() => {
+		string dir = NewSaveFolder ();
+		Run (dir, "wait 3", "hold", "wait 17", "release", "wait 1", "hold", "wait 25", "release", "click CollectPoints", "wait 5");
+		return dir;
+	});
+
+	public static string Practised () {
+		return Copy (practised.Value);
+	}
+
+	public static string Copy (string from) {
+		string dir = NewSaveFolder ();
+		foreach (string file in Directory.GetFiles (from))
+			File.Copy (file, Path.Combine (dir, Path.GetFileName (file)));
+		return dir;
+	}
+
+	// What each "show" printed, in order.
+	public static string[] Shows (string output) {
+		return output.Split ("> show\n").Skip (1).Select (s => s.IndexOf ("\n> ") < 0 ? s : s.Substring (0, s.IndexOf ("\n> ") + 1)).ToArray ();
 	}
 }

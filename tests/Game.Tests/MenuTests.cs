@@ -6,20 +6,6 @@ using System.Linq;
 using Xunit;
 
 public class MenuTests {
-	// A player who has finished the practice race, so the game opens on the menus.
-	static readonly Lazy<string> practised = new Lazy<string> (() => {
-		string dir = Launch.NewSaveFolder ();
-		Launch.Run (dir, "wait 3", "hold", "wait 17", "release", "wait 1", "hold", "wait 25", "release", "click CollectPoints", "wait 5");
-		return dir;
-	});
-
-	static string MenuSave () {
-		string dir = Launch.NewSaveFolder ();
-		foreach (string file in Directory.GetFiles (practised.Value))
-			File.Copy (file, Path.Combine (dir, Path.GetFileName (file)));
-		return dir;
-	}
-
 	// What was printed from the echo of that command on.
 	static string From (string output, string command) {
 		return output.Substring (output.IndexOf ("> " + command + "\n"));
@@ -27,7 +13,7 @@ public class MenuTests {
 
 	[Fact]
 	public void OptionsSoundVibrationAndSensitivitySurviveARestart () {
-		string save = MenuSave ();
+		string save = Launch.Practised ();
 		string output = Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SoundButton",
 			"click VibrateButton", "slide SensitivitySlider 5000", "click CloseOptionsButton", "wait 1", "show");
 		Assert.Contains ("screens: MainScreen\n", From (output, "show"));
@@ -37,7 +23,7 @@ public class MenuTests {
 
 	[Fact]
 	public void BackKeyClosesScreensThenAsksToQuit () {
-		string output = Launch.Run (MenuSave (), "wait 3", "click CloseChallengeCompletePopup",
+		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup",
 			"click OpenShopButton", "wait 1", "show", "key Escape", "wait 1", "show",
 			"click OpenStoreButton", "wait 1", "show", "key Escape", "wait 1", "show",
 			"click OpenMissionButton", "wait 1", "show", "key Escape", "wait 1", "show",
@@ -49,7 +35,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ConsoleCommandsGiveTheirResults () {
-		string output = Launch.Run (MenuSave (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
+		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click ToggleDebugConsole", "console fps", "console max fps 30", "console time scale 0.5", "console list maps", "console hello", "show",
 			"console toggle fps", "console cls", "console title", "console clr", "show", "console map Game", "wait 1", "console reset", "wait 1",
 			"console restart", "wait 1", "console exit", "show");
@@ -76,7 +62,7 @@ public class MenuTests {
 	// then the tuning sliders, coins, gems, all boats, a level skipped, and progress reset.
 	[Fact]
 	public void DebugMenuTunesCheatsAndResetsProgress () {
-		string output = Launch.Run (MenuSave (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
+		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click TogglePerfectCheat", "click ToggleGodmodeCheat", "click ToggleAds", "click CloseDebugMenu", "click CloseOptionsButton", "wait 1",
 			"hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "click DoublePoints", "wait 5",
 			"click OpenOptionsButton", "click SetupDebugMenu", "show",
@@ -101,7 +87,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ProgressSurvivesARestartAndABrokenMissionSaveIsIgnored () {
-		string save = MenuSave ();
+		string save = Launch.Practised ();
 		Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "hold", "wait 40", "release", "click CloseChallengeCompletePopup",
 			"click CollectPoints", "wait 5", "click OpenOptionsButton", "click SetupDebugMenu", "click AddSecondCurrencyCheat", "click AddAllShips",
 			"click DebugSkipLevel", "wait 1");

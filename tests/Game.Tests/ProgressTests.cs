@@ -8,17 +8,10 @@ using UnityEngine;
 using Xunit;
 
 public class ProgressTests {
-	// A player who has finished the practice race, so missions and challenges count.
-	static readonly Lazy<string> practised = new Lazy<string> (() => {
-		string dir = Launch.NewSaveFolder ();
-		Launch.Run (dir, "wait 3", "hold", "wait 17", "release", "wait 1", "hold", "wait 25", "release", "click CollectPoints", "wait 4");
-		return dir;
-	});
-
 	// That player signs in, then wins a race (a double flip on the first wave, in the lane right of
 	// the buoys), collects the coins and equips the boat the win unlocked.
 	static readonly Lazy<string[]> won = new Lazy<string[]> (() => {
-		string save = Copy (practised.Value);
+		string save = Launch.Practised ();
 		return new[] {
 			Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click GoogleLogin"),
 			Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "wait 1", "hold", "wait 1", "drag 25", "wait 1.2", "drag -25",
@@ -26,13 +19,6 @@ public class ProgressTests {
 				"click CollectPoints", "wait 4", "show", "click CloseBoatPopupEquip", "wait 3", "show", "click GoogleLeaderboards")
 		};
 	});
-
-	static string Copy (string from) {
-		string dir = Launch.NewSaveFolder ();
-		foreach (string file in Directory.GetFiles (from))
-			File.Copy (file, Path.Combine (dir, Path.GetFileName (file)));
-		return dir;
-	}
 
 	// The save as it was left yesterday: the clock can't be turned, the save can.
 	static void Yesterday (string save, Action<SaveData, DateTime> edit) {
@@ -46,16 +32,11 @@ public class ProgressTests {
 			formatter.Serialize (file, data);
 	}
 
-	// What each "show" printed, in order.
-	static string[] Shows (string output) {
-		return output.Split ("> show\n").Skip (1).Select (s => s.Split ("\n> ")[0]).ToArray ();
-	}
-
 	[Fact]
 	public void NewDayBringsMissionsThatRacesMoveAndPayAndThatSurviveARestart () {
-		string save = Copy (practised.Value);
+		string save = Launch.Practised ();
 		Yesterday (save, (data, day) => data.missionDate = day.DayOfYear);
-		string[] shows = Shows (Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "wait 1", "hold", "wait 12", "release",
+		string[] shows = Launch.Shows (Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "wait 1", "hold", "wait 12", "release",
 			"wait 5", "show", "click CloseChallengeCompletePopup", "wait 2", "click CollectPoints", "wait 4", "hold", "wait 12", "release",
 			"wait 5", "show", "click CloseChallengeCompletePopup", "wait 1"));
 		Assert.Contains ("screens: MissionScreen\n", shows[0]);
@@ -71,7 +52,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void WonRaceUnlocksTheRacerWhichEquippingSelects () {
-		string[] shows = Shows (won.Value[1]);
+		string[] shows = Launch.Shows (won.Value[1]);
 		Assert.Contains ("ChallengeCompletePopup: \"Racer\" \"Built for winners\" [CloseBoatPopup] [CloseBoatPopupEquip]", shows[0]);
 		Assert.Contains ("boat: Jetski4", shows[0]);
 		Assert.StartsWith ("screens: MainScreen\n", shows[1]);
@@ -88,7 +69,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void PlayingTheDayAfterGrowsTheStreakAndUnlocksTheTugboat () {
-		string save = Copy (practised.Value);
+		string save = Launch.Practised ();
 		Yesterday (save, (data, day) => { data.lastDay = day.DayOfYear; data.currentYear = day.Year; data.daysInARow = 2; });
 		string output = Launch.Run (save, "wait 3", "show");
 		Assert.Contains ("Days in a row: 3\n", output);

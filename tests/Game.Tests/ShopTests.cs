@@ -8,38 +8,20 @@ using Soomla.Store;
 using Xunit;
 
 public class ShopTests {
-	// A player who has finished the practice race (90 coins), and one who then took the debug
-	// menu's 6000 coins and 1000 gems.
-	static readonly Lazy<string> practised = new Lazy<string> (() => {
-		string dir = Launch.NewSaveFolder ();
-		Launch.Run (dir, "wait 3", "hold", "wait 17", "release", "wait 1", "hold", "wait 25", "release", "click CollectPoints", "wait 5");
-		return dir;
-	});
+	// A player who took the debug menu's 6000 coins and 1000 gems after the practice race.
 	static readonly Lazy<string> rich = new Lazy<string> (() => {
-		string dir = Copy (practised.Value);
+		string dir = Launch.Practised ();
 		Launch.Run (dir, "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click AddCoinsCheat", "click AddSecondCurrencyCheat", "click CloseDebugMenu", "click CloseOptionsButton", "wait 1");
 		return dir;
 	});
 
-	static string Copy (string from) {
-		string dir = Launch.NewSaveFolder ();
-		foreach (string file in Directory.GetFiles (from))
-			File.Copy (file, Path.Combine (dir, Path.GetFileName (file)));
-		return dir;
-	}
-
-	// What each "show" printed, in order.
-	static string[] Shows (string output) {
-		return output.Split ("> show\n").Skip (1).Select (s => s.IndexOf ("\n> ") < 0 ? s : s.Substring (0, s.IndexOf ("\n> ") + 1)).ToArray ();
-	}
-
 	[Fact]
 	public void UpgradesSpendTheirPriceAndOnlyWhatIsAffordableCanBeBought () {
-		string output = Launch.Run (Copy (practised.Value), "wait 3", "click CloseChallengeCompletePopup", "wait 1", "click BuyUpgradeEarnings", "show",
+		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "wait 1", "click BuyUpgradeEarnings", "show",
 			"click OpenOptionsButton", "click SetupDebugMenu", "click AddCoinsCheat", "click CloseDebugMenu", "click CloseOptionsButton",
 			"click BuyUpgradeFlipBoost", "click BuyUpgradeEarnings", "click BuyUpgradeOfflineEarnings", "click BuyUpgradeOfflineEarnings", "wait 1", "show");
-		string[] shows = Shows (output);
+		string[] shows = Launch.Shows (output);
 		Assert.Contains ("nothing to click: BuyUpgradeEarnings", output);
 		Assert.Contains ("MainScreen: \"100%\" \"200\" \"翻转提升\" \"100%\" \"200\" \"金币价值\" \"100%\" \"200\" \"+0/h\" [OpenShopButton]", shows[0]);
 		Assert.DoesNotContain ("[BuyUpgrade", shows[0]);
@@ -52,8 +34,8 @@ public class ShopTests {
 	// A gem boat bought and played, kept after a restart; the boat for money is refused and the shop goes on.
 	[Fact]
 	public void ShopSellsGemBoatsAndSendsMoneyBoatsToTheStore () {
-		string save = Copy (rich.Value);
-		string[] shows = Shows (Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1", "show",
+		string save = Launch.Copy (rich.Value);
+		string[] shows = Launch.Shows (Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1", "show",
 			"drag -600", "show", "click PressBuyButton", "wait 1", "show", "click PressBuyButton", "wait 1", "show"));
 		Assert.Contains ("\"1/7\" \"100\"", shows[0]);
 		Assert.Contains ("\"1/7\" \"250\"", shows[1]);
@@ -62,7 +44,7 @@ public class ShopTests {
 		Assert.Contains ("gems: 750  boat: Catamaran", shows[3]);
 		string output = Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1",
 			"drag -600", "drag -600", "drag -600", "click PressBuyButton", "wait 3", "show", "click CloseErrorPopup", "click CloseShopButton", "wait 1", "show");
-		shows = Shows (output);
+		shows = Launch.Shows (output);
 		Assert.Contains ("gems: 750  boat: Catamaran", shows[0]);
 		Assert.Contains ("Store: boat_golden_yacht not bought", output);
 		Assert.Contains ("ErrorPopup: \"The store is not available.\"", shows[1]);
@@ -75,11 +57,11 @@ public class ShopTests {
 	// a gem pack is refused.
 	[Fact]
 	public void StoreGivesFreeGemsOnceAndRefusesPacks () {
-		string save = Copy (rich.Value);
+		string save = Launch.Copy (rich.Value);
 		File.AppendAllText (Path.Combine (save, "PlayerPrefs.txt"), "lastGemsTime\t0\n");
 		string output = Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenStoreButton", "wait 1", "show",
 			"click FreeButton", "wait 1", "show", "click FreeButton", "click BuyButton", "wait 3", "show");
-		string[] shows = Shows (output);
+		string[] shows = Launch.Shows (output);
 		Assert.Contains ("[TryNowButton] [BuyWithGemsButton]", shows[0]);
 		Assert.Contains ("\"100\" \"BUY\" \"300\" \"BUY\" \"1000\" \"BUY\" \"+20\" \"+5\" \"BUY\"", shows[0]);
 		Assert.Contains ("[WatchAdButton] [CardButton] [FreeButton] [CardButton] [BuyButton]\n", shows[0]);
@@ -97,10 +79,10 @@ public class ShopTests {
 	// double coins for an ad after a race.
 	[Fact]
 	public void RewardedVideosPayGemsAndDoubleCoins () {
-		string output = Launch.Run (Copy (rich.Value), "wait 3", "click CloseChallengeCompletePopup", "click OpenStoreButton", "wait 1",
+		string output = Launch.Run (Launch.Copy (rich.Value), "wait 3", "click CloseChallengeCompletePopup", "click OpenStoreButton", "wait 1",
 			"click WatchAdButton", "key Escape", "wait 2", "key Escape", "wait 1", "show",
 			"hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "show", "click DoublePoints", "wait 5", "show");
-		string[] shows = Shows (output);
+		string[] shows = Launch.Shows (output);
 		Assert.Contains ("> click WatchAdButton\nRewarded video: gems\n", output);
 		Assert.Contains ("Rewarded video watched: gems", output);
 		Assert.StartsWith ("screens: MainScreen\n", shows[0]);
@@ -116,11 +98,11 @@ public class ShopTests {
 	// owned) is raced, then offered; bought with gems, it is the boat after the next race.
 	[Fact]
 	public void TriedBoatIsRacedThenOfferedForGems () {
-		string output = Launch.Run (Copy (rich.Value), "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1",
+		string output = Launch.Run (Launch.Copy (rich.Value), "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1",
 			"click PressBuyButton", "click CloseShopButton", "click OpenStoreButton", "wait 1", "click TryNowButton", "wait 1.5", "hold", "wait 1", "show",
 			"wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "click CollectPoints", "wait 4", "show", "click BuyBoat", "wait 3", "show",
 			"hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "click CollectPoints", "wait 4", "show");
-		string[] shows = Shows (output);
+		string[] shows = Launch.Shows (output);
 		Assert.Contains ("Rewarded video watched: try_boat", output);
 		Assert.Contains ("state: Gameplay", shows[0]);
 		Assert.Contains ("gems: 900  boat: Ducky", shows[0]);
@@ -133,7 +115,7 @@ public class ShopTests {
 	// In-process, the store paid: the boat for money is unlocked and kept after a restart.
 	[Fact]
 	public void PaidBoatIsUnlockedAndSaved () {
-		string save = Copy (rich.Value), script = Path.Combine (save, "paid.txt");
+		string save = Launch.Copy (rich.Value), script = Path.Combine (save, "paid.txt");
 		File.WriteAllLines (script, new[] { "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1",
 			"drag -600", "drag -600", "drag -600", "click PressBuyButton", "wait 1", "show" });
 		// The save file's path is fixed when Var is first used, perhaps by another test in this process.
@@ -144,7 +126,7 @@ public class ShopTests {
 		StoreInventory.PayNextPurchaseForTest ();
 		Program.Main (new[] { script });
 		Assert.Contains ("Store: boat_golden_yacht paid", output.ToString ());
-		Assert.Contains ("\"2/7\" \"开始\"", Shows (output.ToString ())[0]);
+		Assert.Contains ("\"2/7\" \"开始\"", Launch.Shows (output.ToString ())[0]);
 		Assert.Contains ("\"2/7\" \"开始\"", Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1",
 			"drag -600", "drag -600", "drag -600", "show"));
 	}
