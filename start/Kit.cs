@@ -52,8 +52,8 @@ static class Kit {
 	// Fills every serialized field of c that is still empty and holds no content of its own: blank
 	// art, and for a Component or GameObject field a new child named after the field, carrying that
 	// component (filled the same way when it is one of the game's scripts). Arrays are left as set.
-	public static void Fill (Component c, int depth = 0) {
-		Fill (c, depth, false);
+	public static void Fill (Component c) {
+		Fill (c, 0, false);
 	}
 
 	// Fills only the art fields of c that are still empty (sprites, clips, materials, textures,
@@ -97,7 +97,7 @@ static class Kit {
 		GameObject go = Obj (name, parent);
 		Component made = t == typeof (Transform) ? go.transform : t == typeof (RectTransform) ? go.AddComponent<RectTransform> () : go.AddComponent (t);
 		if (t.Assembly != typeof (Component).Assembly)
-			Fill (made, depth + 1);
+			Fill (made, depth + 1, false);
 		return made;
 	}
 }

@@ -139,9 +139,10 @@ public static class Program {
 		Host.output.WriteLine ("screens: " + string.Join (", ", open));
 		foreach (var group in groups)
 			Host.output.WriteLine ("  " + group.Key + ": " + string.Join (" ", group.Value));
+		ShipSkin boat = The.playerControl != null ? The.playerControl.GetComponentInChildren<ShipSkin> () : null;
 		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "state: {0}  level: {1}  coins: {2}  run coins: {3}  gems: {4}  boat: {5}",
 			The.gameLogic != null ? The.gameLogic.gameState.ToString () : "-", Var.startingLevel, Var.totalScore, Var.score, Var.secondCurrency,
-			The.playerControl != null && The.playerControl.GetComponentInChildren<ShipSkin> () != null ? The.playerControl.GetComponentInChildren<ShipSkin> ().name : "-"));
+			boat != null ? boat.name : "-"));
 		Host.output.WriteLine (string.Format (CultureInfo.InvariantCulture, "options: sound {0}  vibration {1}  sensitivity {2}",
 			Audio.enabled ? "on" : "off", Vibration.isEnabled ? "on" : "off", Var.controlSensitivity));
 	}
