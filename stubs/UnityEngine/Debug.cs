@@ -3,7 +3,13 @@ using System;
 
 namespace UnityEngine {
 	public static class Debug {
-		public static bool isDebugBuild => true;
+		// A release build, as players run it, unless the setting UNITY_DEVELOPMENT_BUILD is "1" or "true".
+		public static bool isDebugBuild {
+			get {
+				string setting = Environment.GetEnvironmentVariable ("UNITY_DEVELOPMENT_BUILD");
+				return setting == "1" || string.Equals (setting, "true", StringComparison.OrdinalIgnoreCase);
+			}
+		}
 
 		public static void Log (object message) {
 			Host.Print (message?.ToString () ?? "Null");

@@ -13,6 +13,15 @@ static class Launch {
 	}
 
 	public static string Run (string saveFolder, params string[] script) {
+		return Run (saveFolder, false, script);
+	}
+
+	// A development build's launch: the only one that opens the debug menu.
+	public static string Development (string saveFolder, params string[] script) {
+		return Run (saveFolder, true, script);
+	}
+
+	static string Run (string saveFolder, bool development, string[] script) {
 		string scriptFile = Path.Combine (saveFolder, "script.txt");
 		File.WriteAllLines (scriptFile, script);
 		var info = new ProcessStartInfo ("dotnet") {
@@ -24,6 +33,8 @@ static class Launch {
 		info.ArgumentList.Add (scriptFile);
 		info.Environment["UNITY_PERSISTENT_DATA_PATH"] = saveFolder;
 		info.Environment["UNITY_RANDOM_SEED"] = "7";
+		if (development)
+			info.Environment["UNITY_DEVELOPMENT_BUILD"] = "1";
 		using (Process p = Process.Start (info)) {
 			var error = p.StandardError.ReadToEndAsync ();
 			string output = p.StandardOutput.ReadToEnd ();

@@ -35,7 +35,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ConsoleCommandsGiveTheirResults () {
-		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
+		string output = Launch.Development (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click ToggleDebugConsole", "console fps", "console max fps 30", "console time scale 0.5", "console list maps", "console hello", "show",
 			"console toggle fps", "console cls", "console title", "console clr", "show", "console map Game", "wait 1", "console reset", "wait 1",
 			"console restart", "wait 1", "console exit", "show");
@@ -62,7 +62,7 @@ public class MenuTests {
 	// then the tuning sliders, coins, gems, all boats, a level skipped, and progress reset.
 	[Fact]
 	public void DebugMenuTunesCheatsAndResetsProgress () {
-		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
+		string output = Launch.Development (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click TogglePerfectCheat", "click ToggleGodmodeCheat", "click ToggleAds", "click CloseDebugMenu", "click CloseOptionsButton", "wait 1",
 			"hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "click DoublePoints", "wait 5",
 			"click OpenOptionsButton", "click SetupDebugMenu", "show",
@@ -83,12 +83,16 @@ public class MenuTests {
 		Assert.Contains ("state: MainMenu  level: 1  coins: 6140  run coins: 0  gems: 1000", From (output, "click DebugSkipLevel"));
 		Assert.Contains ("screens: \n  hud: \"0\" \"0\" \"0\" \"实践比赛\"", From (output, "click ResetProgress"));
 		Assert.Contains ("level: 0  coins: 0  run coins: 0  gems: 0", From (output, "click ResetProgress"));
+		// A release build: the debug entry opens nothing.
+		string release = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton",
+			"click SetupDebugMenu", "click AddAllShips", "click AddCoinsCheat");
+		Assert.Contains ("nothing to click: AddAllShips\n> click AddCoinsCheat\nnothing to click: AddCoinsCheat", release);
 	}
 
 	[Fact]
 	public void ProgressSurvivesARestartAndABrokenMissionSaveIsIgnored () {
 		string save = Launch.Practised ();
-		Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "hold", "wait 40", "release", "click CloseChallengeCompletePopup",
+		Launch.Development (save, "wait 3", "click CloseChallengeCompletePopup", "hold", "wait 40", "release", "click CloseChallengeCompletePopup",
 			"click CollectPoints", "wait 5", "click OpenOptionsButton", "click SetupDebugMenu", "click AddSecondCurrencyCheat", "click AddAllShips",
 			"click DebugSkipLevel", "wait 1");
 		string output = Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1", "show");

@@ -11,14 +11,14 @@ public class ShopTests {
 	// A player who took the debug menu's 6000 coins and 1000 gems after the practice race.
 	static readonly Lazy<string> rich = new Lazy<string> (() => {
 		string dir = Launch.Practised ();
-		Launch.Run (dir, "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
+		Launch.Development (dir, "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click AddCoinsCheat", "click AddSecondCurrencyCheat", "click CloseDebugMenu", "click CloseOptionsButton", "wait 1");
 		return dir;
 	});
 
 	[Fact]
 	public void UpgradesSpendTheirPriceAndOnlyWhatIsAffordableCanBeBought () {
-		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "wait 1", "click BuyUpgradeEarnings", "show",
+		string output = Launch.Development (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "wait 1", "click BuyUpgradeEarnings", "show",
 			"click OpenOptionsButton", "click SetupDebugMenu", "click AddCoinsCheat", "click CloseDebugMenu", "click CloseOptionsButton",
 			"click BuyUpgradeFlipBoost", "click BuyUpgradeEarnings", "click BuyUpgradeOfflineEarnings", "click BuyUpgradeOfflineEarnings", "wait 1", "show");
 		string[] shows = Launch.Shows (output);
