@@ -15,9 +15,10 @@ public class LuckyFindScreen : MenuScreen
 	public GameObject getButton;
 
 	int gems;
-	bool opened;
+	bool opened, paid;
 
-	public override void Awake () {
+	public override void Awake()
+	{
 		title.text = Lang.Instance().getWord("LUCKY FIND");
 		tapToOpenText.text = Lang.Instance().getWord("TAP TO OPEN");
 		getText.text = Lang.Instance().getWord("GET");
@@ -29,9 +30,10 @@ public class LuckyFindScreen : MenuScreen
 	/// A box holds minSecondReward gems, or with luckyFindExtraGemsChance percent up to
 	/// maxSecondReward, and never more than what is left of today's maxDailySecondCurrency.
 	/// </summary>
-	public override void Open (bool useAnimation = true, bool setPreviousMenu = true) {
+	public override void Open(bool useAnimation = true, bool setPreviousMenu = true)
+	{
 		base.Open(useAnimation, setPreviousMenu);
-		opened = false;
+		opened = paid = false;
 		tapToOpenText.gameObject.SetActive(true);
 		rewardText.gameObject.SetActive(false);
 		getButton.SetActive(false);
@@ -42,7 +44,8 @@ public class LuckyFindScreen : MenuScreen
 		gems = Mathf.Clamp(gems, 0, Var.maxDailySecondCurrency - Var.secondCurrencyRecievedDaily);
 	}
 
-	public void OpenBox () {
+	public void OpenBox()
+	{
 		opened = true;
 		tapToOpenText.gameObject.SetActive(false);
 		rewardText.text = "+" + gems;
@@ -53,10 +56,11 @@ public class LuckyFindScreen : MenuScreen
 	/// <summary>
 	/// Pays once per opened box, so a second tap while the screen closes gives nothing.
 	/// </summary>
-	public void Get () {
-		if (!opened)
+	public void Get()
+	{
+		if (!opened || paid)
 			return;
-		opened = false;
+		paid = true;
 		Var.secondCurrency += gems;
 		Var.secondCurrencyRecievedDaily += gems;
 		The.guiControl.StartCoroutine(The.guiControl.CoinFlyEffect(rewardText.transform.position, The.guiControl.SecondaryCurrencyImage.transform, false, Mathf.Min(15, gems), CurrencyType.Secondary));

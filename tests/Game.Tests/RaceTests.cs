@@ -72,17 +72,18 @@ public class RaceTests {
 
 	// Steered left in the practice race, the boat is pushed off the buoys into the right-hand coins
 	// (a coin each at the first earnings level); collected, the race after it ends on the finish's
-	// box: the lucky find opens and gives gems.
+	// box: the lucky find opens and gives gems, once however often it is tapped, then the missions.
 	[Fact]
 	public void CoinsAddToTheRunAndTheBoxOpensTheLuckyFind () {
 		string[] shows = Launch.Shows (Launch.Run (Launch.NewSaveFolder (), "wait 3", "hold", "wait 2", "drag -10", "wait 0.1", "drag 10", "show",
 			"wait 7", "show", "wait 7.5", "release", "wait 1", "hold", "wait 25", "release", "click CollectPoints", "wait 4", "tap", "hold",
 			"wait 4.2", "release", "wait 1", "hold", "wait 2", "release", "wait 1.5", "hold", "wait 1.6", "drag -30", "wait 0.2", "drag 30",
-			"wait 14.4", "release", "show", "click OpenBox", "click Get", "wait 4", "show"));
+			"wait 14.4", "release", "show", "click OpenBox", "click Get", "click OpenBox", "click Get", "wait 4", "show"));
 		Assert.Contains ("run coins: 5 ", shows[0]);
 		Assert.Contains ("InGame: \"+6\"\nstate: Gameplay  level: 0  coins: 0  run coins: 11 ", shows[1]);
 		Assert.Contains ("screens: LuckyFind\n", shows[2]);
 		Assert.Contains ("gems: 0 ", shows[2]);
+		Assert.StartsWith ("screens: MissionScreen\n", shows[3]);
 		Assert.Contains ("gems: 10 ", shows[3]);
 	}
 
