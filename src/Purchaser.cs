@@ -13,15 +13,18 @@ public class Purchaser : MonoBehaviour
 	string pendingItemId;
 	int pendingCoins, pendingGems;
 	Transform pendingOrigin;
+	MenuScreen screenUnderPopup;
 
-	void Awake () {
+	void Awake()
+	{
 		The.purchaser = this;
 		StoreEvents.OnMarketPurchase += OnMarketPurchase;
 		StoreEvents.OnMarketPurchaseFailed += OnMarketPurchaseFailed;
 	}
 
 	// The store's events are static, so a purchaser of an unloaded scene stops listening.
-	void OnDestroy () {
+	void OnDestroy()
+	{
 		StoreEvents.OnMarketPurchase -= OnMarketPurchase;
 		StoreEvents.OnMarketPurchaseFailed -= OnMarketPurchaseFailed;
 	}
@@ -29,41 +32,51 @@ public class Purchaser : MonoBehaviour
 	/// <summary>
 	/// The store's localized price, or null when the store does not know the product.
 	/// </summary>
-	public string GetPrice (string productId) {
+	public string GetPrice(string productId)
+	{
 		return StoreInventory.GetItemPrice(productId);
 	}
 
-	public void BuyBoat (string productId, int coins = 0, int gems = 0, Transform origin = null) {
+	public void BuyBoat(string productId, int coins = 0, int gems = 0, Transform origin = null)
+	{
 		Buy(productId, coins, gems, origin);
 	}
 
-	public void BuyRemoveAds (int coins, int gems, Transform origin) {
+	public void BuyRemoveAds(int coins, int gems, Transform origin)
+	{
 		Buy(The.guiControl.storeMenu.removeAdsOffer.purchaseIdAndroid, coins, gems, origin);
 	}
 
-	public void BuyConsumable (string productId, int coins, int gems, Transform origin) {
+	public void BuyConsumable(string productId, int coins, int gems, Transform origin)
+	{
 		Buy(productId, coins, gems, origin);
 	}
 
-	void Buy (string productId, int coins, int gems, Transform origin) {
+	void Buy(string productId, int coins, int gems, Transform origin)
+	{
 		pendingItemId = productId;
 		pendingCoins = coins;
 		pendingGems = gems;
 		pendingOrigin = origin;
+		screenUnderPopup = MenuScreen.activeScreen;
 		The.guiControl.ShowBlocker();
 		StoreInventory.BuyItem(productId);
 	}
 
-	void OnMarketPurchase (string itemId) {
-		foreach (ShipSkin skin in The.gameLogic.shipSkins) {
-			if (skin.androidPurchaseString == itemId) {
+	void OnMarketPurchase(string itemId)
+	{
+		foreach (ShipSkin skin in The.gameLogic.shipSkins)
+		{
+			if (skin.androidPurchaseString == itemId)
+			{
 				// Bought with money, so no gems are taken.
 				The.shopMenu.BuySkin(skin, false);
 				The.shopMenu.ShowUnlockEffect();
 				if (The.shopMenu.open)
 					The.shopMenu.RefreshShipInfo();
 				// Bought from the boat popup: the same ending as its gem purchase.
-				if (The.guiControl.specialBoatPopup.open) {
+				if (The.guiControl.specialBoatPopup.open)
+				{
 					Var.selectedShipName = skin.name;
 					The.guiControl.specialBoatPopup.CompletePurchase();
 				}
@@ -73,7 +86,8 @@ public class Purchaser : MonoBehaviour
 		if (itemId == The.guiControl.storeMenu.removeAdsOffer.purchaseIdAndroid)
 			Var.adsEnabled = false;
 
-		if (itemId == pendingItemId) {
+		if (itemId == pendingItemId)
+		{
 			Var.totalScore += pendingCoins;
 			Var.secondCurrency += pendingGems;
 			if (pendingCoins > 0)
@@ -89,17 +103,26 @@ public class Purchaser : MonoBehaviour
 		Var.SaveData();
 	}
 
-	void OnMarketPurchaseFailed (string itemId, string reason) {
+	void OnMarketPurchaseFailed(string itemId, string reason)
+	{
 		ShowError(reason);
 	}
 
-	public void ShowError (string text) {
+	public void ShowError(string text)
+	{
+		// Over the store's blocker, the popup stands over the screen that the purchase came from.
+		if (!MenuScreen.IsOpen("IntegrationLoading"))
+			screenUnderPopup = MenuScreen.activeScreen;
 		The.guiControl.errorText.text = text;
 		MenuScreen.Open("ErrorPopup", true);
 		The.guiControl.EnableInteractivity();
 	}
 
-	public void CloseErrorPopup () {
+	public void CloseErrorPopup()
+	{
 		MenuScreen.Close("ErrorPopup");
+		// The back key goes on with the screen under the popup.
+		if (screenUnderPopup)
+			screenUnderPopup.SetCurrent();
 	}
 }

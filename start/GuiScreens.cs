@@ -18,7 +18,7 @@ static partial class Gui {
 		LuckyFind (canvas);
 		ChallengeComplete (canvas);
 		SpecialBoat (canvas);
-		Popups (canvas);
+		Popups (canvas, shop);
 	}
 
 	// A screen covering the canvas, with the Animator and CanvasGroup MenuScreen looks for, its blank
@@ -396,6 +396,7 @@ static partial class Gui {
 	// The settings: sound, vibration, steering sensitivity, no ads; privacy, sign-in and the debug menu.
 	static void Options (RectTransform canvas) {
 		OptionsMenu options = NewScreen<OptionsMenu> ("Options", canvas);
+		options.autoOrder = false;
 		Transform screen = options.transform;
 		NewButton ("CloseOptionsButton", screen, -350f, 650f, gui, "CloseOptionsButton");
 		options.Header = Label ("Header", screen, 0f, 650f);
@@ -457,7 +458,7 @@ static partial class Gui {
 	}
 
 	// The small screens: the store's wait, quit, errors, rating, revive, the unsinkable power and offline coins.
-	static void Popups (RectTransform canvas) {
+	static void Popups (RectTransform canvas, ShopMenu shop) {
 		MenuScreen rateUs = NewScreen<MenuScreen> ("RateUs", canvas);
 		rateUs.autoOrder = false;
 		rateUs.previousMenu = mainScreen;
@@ -472,7 +473,7 @@ static partial class Gui {
 		NewButton ("CancelRevive", revive.transform, 0f, -220f, gui, "CancelRevive");
 
 		MenuScreen powerUp = NewPopup ("PowerUpPopup", canvas);
-		NewButton ("CloseUnsinkablePopup", powerUp.transform, 0f, -300f, gui, "CloseUnsinkablePopup");
+		NewButton ("CloseUnsinkablePopup", powerUp.transform, 0f, -300f, gui, "CloseUnsinkablePopup").onClick.AddPersistentListener (shop, "SetCurrent");
 
 		MenuScreen offline = NewPopup ("OfflineCoins", canvas);
 		offlineBonus.pointsGained = Label ("Coins", offline.transform, 0f, 100f);

@@ -21,15 +21,21 @@ public class MenuTests {
 		Assert.Contains ("options: sound off  vibration off  sensitivity 5000", Launch.Run (save, "wait 3", "show"));
 	}
 
+	// Over the store's error popup and the shop's power-up popup, the back key closes the popup, then the screen.
 	[Fact]
 	public void BackKeyClosesScreensThenAsksToQuit () {
 		string output = Launch.Run (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup",
 			"click OpenShopButton", "wait 1", "show", "key Escape", "wait 1", "show",
 			"click OpenStoreButton", "wait 1", "show", "key Escape", "wait 1", "show",
 			"click OpenMissionButton", "wait 1", "show", "key Escape", "wait 1", "show",
+			"click OpenStoreButton", "wait 1", "click BuyButton", "wait 3", "key Escape", "wait 1", "key Escape", "wait 1", "show",
+			"click OpenShopButton", "wait 1", "click UnsinkablePopupButton", "click CloseUnsinkablePopup", "key Escape", "wait 1", "show",
+			"click OpenOptionsButton", "wait 1", "key Escape", "wait 1", "show",
 			"key Escape", "wait 1", "show", "click CancelQuit", "wait 1", "show", "key Escape", "click CloseGame", "show");
 		string[] screens = output.Split ('\n').Where (l => l.StartsWith ("screens: ")).Select (l => l.Substring (9)).ToArray ();
-		Assert.Equal (new[] { "Shop", "MainScreen", "Store", "MainScreen", "MissionScreen", "MainScreen", "MainScreen, ExitPopup", "MainScreen" }, screens);
+		Assert.Equal (new[] { "Shop", "MainScreen", "Store", "MainScreen", "MissionScreen", "MainScreen",
+			"MainScreen", "MainScreen", "MainScreen", "MainScreen, ExitPopup", "MainScreen" }, screens);
+		Assert.DoesNotContain ("Exception", output);
 		Assert.EndsWith ("> click CloseGame\n", output);
 	}
 
