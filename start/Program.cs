@@ -62,7 +62,12 @@ public static class Program {
 			break;
 		case "console":
 			Rennotra.Console.isEnabled = true;
-			Rennotra.Console.instance.Submit (argument);
+			// As from the console's input event: what the line throws is logged and the game goes on.
+			try {
+				Rennotra.Console.instance.Submit (argument);
+			} catch (Exception e) {
+				Debug.LogException (e);
+			}
 			Rennotra.Console.isEnabled = false;
 			Host.Step (Frame);
 			break;

@@ -15,8 +15,13 @@ namespace UnityEngine.SceneManagement {
 			return GetActiveScene ();
 		}
 
-		// As in the engine, the scene changes at the end of the frame.
+		// As in the engine, the scene changes at the end of the frame; a scene not in the build is
+		// an error, and the current scene goes on.
 		public static void LoadScene (string sceneName) {
+			if (!Engine.scenes.ContainsKey (sceneName)) {
+				Debug.LogError ("Scene '" + sceneName + "' can't be loaded: it is not in the build");
+				return;
+			}
 			Engine.pendingScene = sceneName;
 		}
 	}

@@ -44,7 +44,7 @@ public class MenuTests {
 		string output = Launch.Development (Launch.Practised (), "wait 3", "click CloseChallengeCompletePopup", "click OpenOptionsButton", "click SetupDebugMenu",
 			"click ToggleDebugConsole", "console fps", "console max fps 30", "console time scale 0.5", "console list maps", "console hello", "show",
 			"console toggle fps", "console cls", "console title", "console clr", "show", "console map Game", "wait 1", "console reset", "wait 1",
-			"console restart", "wait 1", "console exit", "show");
+			"console restart", "wait 1", "console max fps abc", "console exit", "show");
 		// The debug console panel shows the history: all of it, then nothing after cls, title and clr.
 		string[] huds = output.Split ('\n').Where (l => l.StartsWith ("  hud: ")).ToArray ();
 		Assert.Contains ("\"60 FPS\" \"+------------------------------+\"", huds[0]);
@@ -61,6 +61,8 @@ public class MenuTests {
 		Assert.Contains ("> map Game\n> wait 1\nKetchapp: would show the launch promo (False)\n", output);
 		Assert.Contains ("> reset\nMap <color=#FFCC00>Game</color> restarted\n> wait 1\nKetchapp", output);
 		Assert.Contains ("> restart\nMap <color=#FFCC00>Game</color> restarted\n> wait 1\nKetchapp", output);
+		// A bad argument's exception is logged and the game goes on.
+		Assert.Contains ("> max fps abc\nException: System.FormatException", output);
 		Assert.EndsWith ("> exit\nQuitting the game...\n", output);
 	}
 
