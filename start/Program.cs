@@ -27,6 +27,7 @@ public static class Program {
 			Host.output.WriteLine ("> " + line);
 			Run (line);
 		}
+		Host.Leave ();
 		return 0;
 	}
 

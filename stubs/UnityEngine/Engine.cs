@@ -179,10 +179,10 @@ namespace UnityEngine {
 				}
 		}
 
-		internal static void Broadcast (string message) {
+		internal static void Broadcast (string message, object argument = null) {
 			foreach (MonoBehaviour mb in behaviours.ToArray ())
 				if (mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && Has (mb, message))
-					Call (mb, message);
+					Call (mb, message, argument);
 		}
 
 		internal static void RunInvokes () {

@@ -50,6 +50,12 @@ namespace UnityEngine {
 				Engine.LoadScene (Engine.pendingScene);
 		}
 
+		// The player leaves the game, as on a phone: the scripts hear that it pauses, then that it quits.
+		public static void Leave () {
+			Engine.Broadcast ("OnApplicationPause", true);
+			Engine.Broadcast ("OnApplicationQuit");
+		}
+
 		// Runs frames of dt seconds until the time has passed or the game quits.
 		public static void Run (float seconds, float dt = 1f / 60f) {
 			for (float t = 0f; t < seconds - 1e-6f && !quitRequested; t += dt)

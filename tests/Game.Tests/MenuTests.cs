@@ -100,14 +100,17 @@ public class MenuTests {
 	[Fact]
 	public void ProgressSurvivesARestartAndABrokenMissionSaveIsIgnored () {
 		string save = Launch.Practised ();
+		// Two upgrades and a gem boat bought after the last save are saved as the player leaves.
 		Launch.Development (save, "wait 3", "click CloseChallengeCompletePopup", "hold", "wait 40", "release", "click CloseChallengeCompletePopup",
-			"click CollectPoints", "wait 5", "click OpenOptionsButton", "click SetupDebugMenu", "click AddSecondCurrencyCheat", "click AddAllShips",
-			"click DebugSkipLevel", "wait 1");
-		string output = Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "click OpenShopButton", "wait 1", "show");
+			"click CollectPoints", "wait 5", "click OpenOptionsButton", "click SetupDebugMenu", "click AddCoinsCheat", "click AddSecondCurrencyCheat",
+			"click DebugSkipLevel", "wait 1", "click BuyUpgradeEarnings", "click BuyUpgradeFlipBoost", "click OpenShopButton", "wait 1",
+			"drag -600", "click PressBuyButton", "wait 1");
+		string output = Launch.Run (save, "wait 3", "show", "click CloseChallengeCompletePopup", "wait 1", "show", "click OpenShopButton", "wait 1", "show");
 		Assert.Contains ("\"Do 5 jumps\" \"1/5\"", output);
-		Assert.Contains ("level: 1  coins: 115", output);
-		Assert.Contains ("gems: 1000", output);
-		Assert.Contains ("\"船收集\" \"7/7\"", output);
+		Assert.Contains ("level: 1  coins: 5715", output);
+		Assert.Contains ("gems: 750", output);
+		Assert.Contains ("MainScreen: \"110%\" \"400\" \"翻转提升\" \"110%\" \"400\"", output);
+		Assert.Contains ("\"船收集\" \"2/7\"", output);
 		File.WriteAllText (Path.Combine (save, "MissionSave.dat"), "not a save");
 		output = Launch.Run (save, "wait 3", "show");
 		Assert.Contains ("screens: MissionScreen", output);
