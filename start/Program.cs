@@ -114,10 +114,17 @@ public static class Program {
 		Host.Step (Frame);
 	}
 
-	// Clicks the first active object of that name that takes the click.
-	static void Click (string name) {
-		bool clicked = UnityEngine.Object.FindObjectsOfType<Transform> ().Any (t => t.name == name && Host.Click (t.gameObject));
-		Host.output.WriteLine (clicked ? "clicked " + name : "nothing to click: " + name);
+	// Clicks the first active object of that name that takes the click; "NAME N", the N-th active one
+	// (1 the first), counted as show lists the buttons.
+	static void Click (string argument) {
+		int space = argument.LastIndexOf (' '), n = 1;
+		bool numbered = space > 0 && int.TryParse (argument.Substring (space + 1), out n);
+		string name = numbered ? argument.Substring (0, space) : argument;
+		var named = UnityEngine.Object.FindObjectsOfType<Transform> ().Where (t => t.name == name);
+		bool clicked = numbered
+			? named.Where (t => t.GetComponent<Button> () == null || t.GetComponent<Button> ().interactable).Skip (n - 1).Take (1).Any (t => Host.Click (t.gameObject))
+			: named.Any (t => Host.Click (t.gameObject));
+		Host.output.WriteLine (clicked ? "clicked " + argument : "nothing to click: " + argument);
 		Host.Step (Frame);
 	}
 

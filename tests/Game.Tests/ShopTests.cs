@@ -54,13 +54,14 @@ public class ShopTests {
 	}
 
 	// The free gems once, then a countdown of Var.freeGemsWaitTime (the last countdown has run out);
-	// a gem pack is refused.
+	// a gem pack and the remove-ads card are refused.
 	[Fact]
 	public void StoreGivesFreeGemsOnceAndRefusesPacks () {
 		string save = Launch.Copy (rich.Value);
 		File.AppendAllText (Path.Combine (save, "PlayerPrefs.txt"), "lastGemsTime\t0\n");
 		string output = Launch.Run (save, "wait 3", "click CloseChallengeCompletePopup", "click OpenStoreButton", "wait 1", "show",
-			"click FreeButton", "wait 1", "show", "click FreeButton", "click BuyButton", "wait 3", "show");
+			"click FreeButton", "wait 1", "show", "click FreeButton", "click BuyButton", "wait 3", "show",
+			"click CloseErrorPopup", "click BuyButton 4", "wait 3", "show");
 		string[] shows = Launch.Shows (output);
 		Assert.Contains ("[TryNowButton] [BuyWithGemsButton]", shows[0]);
 		Assert.Contains ("\"100\" \"BUY\" \"300\" \"BUY\" \"1000\" \"BUY\" \"+20\" \"+5\" \"BUY\"", shows[0]);
@@ -73,6 +74,11 @@ public class ShopTests {
 		Assert.Contains ("Store: gems_small not bought", output);
 		Assert.StartsWith ("screens: Store, ErrorPopup\n", shows[2]);
 		Assert.Contains ("gems: 1005 ", shows[2]);
+		// The remove-ads card, the fourth BuyButton, is refused too: the card stays.
+		Assert.Contains ("> click BuyButton 4\nStore: remove_ads not bought", output);
+		Assert.StartsWith ("screens: Store, ErrorPopup\n", shows[3]);
+		Assert.Equal (4, Regex.Matches (shows[3], @"\[BuyButton\]").Count);
+		Assert.Contains ("gems: 1005 ", shows[3]);
 	}
 
 	// Gems for an ad in the store: the back key does nothing while the video plays, then works;
