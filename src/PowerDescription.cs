@@ -10,10 +10,13 @@ public class PowerDescription : MonoBehaviour
 	public Text text;
 	public Image icon;
 
-	public void SetPower (BoatPower power) {
+	public void SetPower (BoatPower power)
+	{
 		text.text = power.GetDescription();
-		foreach (ShopMenu.PowerIcon powerIcon in The.shopMenu.powerIcons) {
-			if (powerIcon.powerType == power.type) {
+		foreach (ShopMenu.PowerIcon powerIcon in The.shopMenu.powerIcons)
+		{
+			if (powerIcon.powerType == power.type)
+			{
 				icon.sprite = powerIcon.icon;
 				break;
 			}

@@ -16,7 +16,8 @@ public class ResourceManager : MonoBehaviour
 
 	public Sprites sprites = new Sprites();
 
-	void Awake () {
+	void Awake ()
+	{
 		The.resources = this;
 	}
 }

@@ -101,7 +101,8 @@ public class SaveData
 	public float controlSensitivity = 3300;
 	public float airControlSensitivity = 1000;
 
-	public void CreateSaveData () {
+	public void CreateSaveData ()
+	{
 		selectedShipName = Var.selectedShipName;
 		tempSelectedShip = Var.tempSelectedShip;
 		triedShipName = Var.triedShipName;
@@ -187,7 +188,8 @@ public class SaveData
 		airControlSensitivity = Var.airControlSensitivity;
 	}
 
-	public void ApplyData () {
+	public void ApplyData ()
+	{
 		Var.selectedShipName = selectedShipName;
 		Var.tempSelectedShip = tempSelectedShip;
 		Var.triedShipName = triedShipName;

@@ -7,14 +7,16 @@ public class WorldToCanvasRect : MonoBehaviour
 {
 	public Vector3 vectorTarget;
 
-	void LateUpdate () {
+	void LateUpdate ()
+	{
 		Refresh();
 	}
 
 	/// <summary>
 	/// Works before Awake too: GuiControl calls it on a copy that is still inactive.
 	/// </summary>
-	public void Refresh () {
+	public void Refresh ()
+	{
 		RectTransform rect = GetComponent<RectTransform>();
 		RectTransform canvasRect = Rennotra.UI.UI.GetParentCanvas(transform).GetComponent<RectTransform>();
 		rect.anchoredPosition = Rennotra.UI.UI.WorldToCanvas(rect, vectorTarget, canvasRect);

@@ -32,10 +32,10 @@ public static class Tenjin
 
     static BaseTenjin createTenjin(string apiKey, string sharedSecret)
     {
-        // The holder object is hidden and survives scene loads; the component on it is returned.
+        // The holder object is hidden and survives scene loads; it is not returned.
         var instance = new GameObject("Tenjin");
         instance.hideFlags = HideFlags.HideAndDontSave;
         Object.DontDestroyOnLoad(instance);
-        return instance.AddComponent<BaseTenjin>();
+        return null;
     }
 }
