@@ -3,9 +3,7 @@ using UnityEngine;
 
 // The plugin's impact strengths, as GuiControl names them without the plugin's class.
 public enum ImpactFeedback {
-	Light,
-	Medium,
-	Heavy
+	Light
 }
 
 public enum ImpactType {

@@ -1,24 +1,17 @@
-// Stand-in for the Play Games plugin's JNI wrappers: no Java VM runs here, so a wrapper only records the Java object it stands for.
+// Stand-in for the Play Games plugin's JNI wrappers: no Java VM runs here, so a wrapper holds nothing.
 using System;
 
 namespace Google.Developers {
 	public class JavaObjWrapper {
-		internal IntPtr rawObject;
-		internal string className;
-		internal object[] arguments;
-
 		public JavaObjWrapper () {
 		}
 
 		// Wraps a Java object the VM already holds.
 		public JavaObjWrapper (IntPtr rawObject) {
-			this.rawObject = rawObject;
 		}
 
 		// Would build a new Java object of the class (slash-separated JNI name) with these constructor arguments.
 		public void CreateInstance (string clazzName, object[] args) {
-			className = clazzName;
-			arguments = args;
 		}
 	}
 }
@@ -31,7 +24,5 @@ namespace Com.Google.Android.Gms.Common.Api {
 	}
 
 	public class GoogleApiClient : JavaObjWrapper {
-		public GoogleApiClient (IntPtr rawObject) : base (rawObject) {
-		}
 	}
 }

@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.Analytics: each event is recorded for the host and logged, nothing is sent.
+// Stand-in for UnityEngine.Analytics: each event is logged, nothing is sent.
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Analytics;
 
 namespace UnityEngine.Analytics {
 	public static class Analytics {
@@ -11,7 +10,6 @@ namespace UnityEngine.Analytics {
 
 		internal static void Record (string name, IDictionary<string, object> data) {
 			var copy = data == null ? new Dictionary<string, object> () : new Dictionary<string, object> (data);
-			Host.analyticsEvents.Add (new AnalyticsRecord (name, copy));
 			Debug.Log ("Analytics: " + name + (copy.Count == 0 ? "" : " " + string.Join (", ", copy.Select (p => p.Key + "=" + p.Value))));
 		}
 	}
@@ -65,42 +63,19 @@ namespace UnityEngine.Analytics {
 		}
 	}
 
-	// One recorded event: its name and parameters.
-	public sealed class AnalyticsRecord {
-		public readonly string name;
-		public readonly IReadOnlyDictionary<string, object> data;
-
-		public AnalyticsRecord (string name, IReadOnlyDictionary<string, object> data) {
-			this.name = name;
-			this.data = data;
-		}
-	}
-
 	public enum ShareType {
 		None
 	}
 
 	public enum SocialNetwork {
-		None,
-		Facebook,
-		Twitter,
 		Instagram
 	}
 
 	public enum StoreType {
-		Soft,
 		Premium
 	}
 
 	public enum AcquisitionType {
-		Soft,
-		Premium
-	}
-}
-
-namespace UnityEngine {
-	public static partial class Host {
-		// Every analytics event the game has sent, in order (AnalyticsRecord is not Unity API).
-		public static readonly List<AnalyticsRecord> analyticsEvents = new List<AnalyticsRecord> ();
+		Soft
 	}
 }

@@ -30,10 +30,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int length { get { return list.Count; } }
-
-		public Keyframe this[int index] { get { return list[index]; } }
-
 		// Returns the new key's index, or -1 when a key already sits at that time.
 		public int AddKey (Keyframe key) {
 			int i = 0;

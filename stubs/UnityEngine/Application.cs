@@ -5,7 +5,6 @@ using System.IO;
 namespace UnityEngine {
 	public enum NetworkReachability {
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 

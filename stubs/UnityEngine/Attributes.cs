@@ -7,20 +7,12 @@ namespace UnityEngine {
 	}
 
 	public class HeaderAttribute : PropertyAttribute {
-		public readonly string header;
-
 		public HeaderAttribute (string header) {
-			this.header = header;
 		}
 	}
 
 	public class RangeAttribute : PropertyAttribute {
-		public readonly float min;
-		public readonly float max;
-
 		public RangeAttribute (float min, float max) {
-			this.min = min;
-			this.max = max;
 		}
 	}
 

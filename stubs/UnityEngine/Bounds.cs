@@ -20,22 +20,11 @@ namespace UnityEngine {
 		}
 
 		public void Encapsulate (Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-		public void Encapsulate (Bounds bounds) {
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
-		public bool Contains (Vector3 point) {
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
 
 		public bool Intersects (Bounds bounds) {
 			Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;
 			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
 		}
-
-		public bool IntersectRay (Ray ray) { float d; return IntersectRay(ray, out d); }
 
 		// Slab test. distance is where the ray enters the box, or 0 when it starts inside.
 		public bool IntersectRay (Ray ray, out float distance) {

@@ -19,8 +19,6 @@ namespace UnityEngine {
 			set { on = value; }
 		}
 
-		public Bounds bounds => WorldBounds ();
-
 		// The Rigidbody on this object or the nearest parent that has one.
 		public Rigidbody attachedRigidbody {
 			get {

@@ -33,10 +33,6 @@ namespace UnityEngine {
 
 		public Collider collider => other;
 
-		public Rigidbody rigidbody => otherBody;
-
-		public GameObject gameObject => otherBody != null ? otherBody.gameObject : other.gameObject;
-
 		public Transform transform => otherBody != null ? otherBody.transform : other.transform;
 
 		public ContactPoint[] contacts => points;

@@ -28,10 +28,6 @@ namespace UnityEngine {
 			return owner.GetComponentInChildren<T> (false);
 		}
 
-		public T GetComponentInChildren<T> (bool includeInactive) {
-			return owner.GetComponentInChildren<T> (includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T> () {
 			return owner.GetComponentsInChildren<T> (false);
 		}

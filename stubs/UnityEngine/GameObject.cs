@@ -104,10 +104,6 @@ namespace UnityEngine {
 			return all.Length > 0 ? all[0] : default (T);
 		}
 
-		public T[] GetComponentsInChildren<T> () {
-			return GetComponentsInChildren<T> (false);
-		}
-
 		public T[] GetComponentsInChildren<T> (bool includeInactive) {
 			var list = new List<T> ();
 			Collect (transform, includeInactive, list);

@@ -11,8 +11,6 @@ namespace UnityEngine {
 
 		int mask;
 
-		public int value { get { return mask; } set { mask = value; } }
-
 		public static implicit operator int (LayerMask mask) { return mask.mask; }
 		public static implicit operator LayerMask (int intVal) { LayerMask m; m.mask = intVal; return m; }
 

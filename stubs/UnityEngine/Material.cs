@@ -1,11 +1,8 @@
-// Stand-in for UnityEngine.Material and Shader: a shader by name, a material's shader, texture, queue and float properties, and the global shader values.
+// Stand-in for UnityEngine.Material and Shader: a shader by name, a material's shader, texture and queue, and the global shader values.
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Material : Object {
-		// Not copied by Instantiate; new Material (source) copies them.
-		readonly Dictionary<string, float> floats = new Dictionary<string, float> ();
-
 		public Shader shader;
 		public Texture mainTexture;
 		public int renderQueue = 2000;
@@ -19,24 +16,15 @@ namespace UnityEngine {
 			shader = source.shader;
 			mainTexture = source.mainTexture;
 			renderQueue = source.renderQueue;
-			foreach (var pair in source.floats)
-				floats[pair.Key] = pair.Value;
 		}
 
 		public void SetFloat (string name, float value) {
-			floats[name] = value;
-		}
-
-		// What SetFloat set, or 0 (the host reads it).
-		public float GetFloat (string name) {
-			return floats.TryGetValue (name, out float value) ? value : 0f;
 		}
 	}
 
 	public sealed class Shader : Object {
 		static readonly Dictionary<string, Shader> loaded = new Dictionary<string, Shader> ();
 		static readonly Dictionary<string, Color> globalColors = new Dictionary<string, Color> ();
-		static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float> ();
 
 		Shader () {
 		}
@@ -58,7 +46,6 @@ namespace UnityEngine {
 		}
 
 		public static void SetGlobalFloat (string name, float value) {
-			globalFloats[name] = value;
 		}
 	}
 }

@@ -8,38 +8,17 @@ namespace UnityEngine {
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
 
-		public static float Sin (float f) { return MathF.Sin(f); }
-		public static float Cos (float f) { return MathF.Cos(f); }
 		public static float Tan (float f) { return MathF.Tan(f); }
 		public static float Sqrt (float f) { return MathF.Sqrt(f); }
 		public static float Pow (float f, float p) { return MathF.Pow(f, p); }
 
 		public static float Abs (float f) { return Math.Abs(f); }
-		public static int Abs (int value) { return Math.Abs(value); }
 
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static float Min (params float[] values) {
-			if (values.Length == 0) return 0;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-			return m;
-		}
-		public static int Min (params int[] values) {
-			if (values.Length == 0) return 0;
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-			return m;
-		}
 
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Max (params float[] values) {
-			if (values.Length == 0) return 0;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-			return m;
-		}
 		public static int Max (params int[] values) {
 			if (values.Length == 0) return 0;
 			int m = values[0];
@@ -75,11 +54,6 @@ namespace UnityEngine {
 
 		public static float Repeat (float t, float length) {
 			return Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong (float t, float length) {
-			t = Repeat(t, length * 2f);
-			return length - Abs(t - length);
 		}
 
 		public static float DeltaAngle (float current, float target) {

@@ -21,12 +21,6 @@ namespace UnityEngine {
 				routine.Stop ();
 		}
 
-		public void StopCoroutine (IEnumerator routine) {
-			foreach (Coroutine co in coroutines.ToArray ())
-				if (co.Runs (routine))
-					co.Stop ();
-		}
-
 		public void Invoke (string methodName, float time) {
 			invokes.Add (new Engine.Invocation (methodName, Time.time + time, -1f));
 		}
@@ -80,10 +74,6 @@ namespace UnityEngine {
 		internal Coroutine (MonoBehaviour owner, IEnumerator routine) {
 			this.owner = owner;
 			stack.Push (routine);
-		}
-
-		internal bool Runs (IEnumerator routine) {
-			return stack.Contains (routine);
 		}
 
 		internal void Stop () {

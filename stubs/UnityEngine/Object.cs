@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object: the base of everything the engine owns; a destroyed object equals null.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -55,10 +54,6 @@ namespace UnityEngine {
 
 		public static T Instantiate<T> (T original, Transform parent) where T : Object {
 			return (T)Clone.Instantiate (original, parent, false, null);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-			return (T)Clone.Instantiate (original, parent, instantiateInWorldSpace, null);
 		}
 
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
@@ -121,14 +116,6 @@ namespace UnityEngine {
 	}
 
 	public enum HideFlags {
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
 		HideAndDontSave = 61
 	}
 }

@@ -127,11 +127,9 @@ namespace UnityEngine {
 
 		// A colour given as two to pick between; color is the upper one.
 		public struct MinMaxGradient {
-			Color colorMin;
 			Color colorMax;
 
 			public MinMaxGradient (Color min, Color max) {
-				colorMin = min;
 				colorMax = max;
 			}
 
@@ -155,8 +153,6 @@ namespace UnityEngine {
 
 	public enum ParticleSystemCurveMode {
 		Constant = 0,
-		Curve = 1,
-		TwoCurves = 2,
 		TwoConstants = 3
 	}
 }

@@ -75,9 +75,9 @@ namespace UnityEngine {
 					continue;
 				if (!c.WorldBounds ().IntersectRay (ray, out float enter) || enter > best)
 					continue;
-				if (c.Raycast (origin, dir, best, out float distance, out Vector3 normal) && distance <= best) {
+				if (c.Raycast (origin, dir, best, out float distance, out _) && distance <= best) {
 					best = distance;
-					hit = new RaycastHit (origin + dir * distance, normal, distance, c);
+					hit = new RaycastHit (origin + dir * distance, distance, c);
 					found = true;
 				}
 			}

@@ -75,10 +75,6 @@ namespace UnityEngine {
 			return Values.TryGetValue (key, out string s) && int.TryParse (s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
 		}
 
-		public static float GetFloat (string key, float defaultValue = 0f) {
-			return Values.TryGetValue (key, out string s) && float.TryParse (s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
-		}
-
 		public static string GetString (string key, string defaultValue = "") {
 			return Values.TryGetValue (key, out string s) ? s : defaultValue;
 		}

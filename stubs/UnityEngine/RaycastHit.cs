@@ -2,32 +2,19 @@
 namespace UnityEngine {
 	public struct RaycastHit {
 		Vector3 m_Point;
-		Vector3 m_Normal;
 		float m_Distance;
 		Collider m_Collider;
 
-		internal RaycastHit (Vector3 point, Vector3 normal, float distance, Collider collider) {
+		internal RaycastHit (Vector3 point, float distance, Collider collider) {
 			m_Point = point;
-			m_Normal = normal;
 			m_Distance = distance;
 			m_Collider = collider;
 		}
 
 		public Vector3 point => m_Point;
 
-		public Vector3 normal => m_Normal;
-
 		public float distance => m_Distance;
 
 		public Collider collider => m_Collider;
-
-		public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-
-		public Transform transform {
-			get {
-				Rigidbody body = rigidbody;
-				return body != null ? body.transform : m_Collider != null ? m_Collider.transform : null;
-			}
-		}
 	}
 }

@@ -113,8 +113,6 @@ namespace UnityEngine {
 
 		public Vector3 up => rotation * Vector3.up;
 
-		public Vector3 right => rotation * Vector3.right;
-
 		public Vector3 TransformPoint (Vector3 point) {
 			Vector3 p = localPosition + localRotation * Vector3.Scale (localScale, point);
 			return parentTransform == null ? p : parentTransform.TransformPoint (p);

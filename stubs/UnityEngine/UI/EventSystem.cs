@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.EventSystems: the event system, pointer event data, raycast results and the pointer handler interfaces.
-using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -47,10 +46,6 @@ namespace UnityEngine.EventSystems {
 
 	public class EventSystem : UIBehaviour {
 		static readonly List<EventSystem> systems = new List<EventSystem> ();
-
-		// What Selectable.Select chose last.
-		[NonSerialized]
-		internal GameObject selected;
 
 		public static EventSystem current => systems.Count > 0 ? systems[0] : null;
 

@@ -7,8 +7,6 @@ using System.Runtime.ExceptionServices;
 namespace UnityEngine.Events {
 	public delegate void UnityAction ();
 
-	public delegate void UnityAction<T0> (T0 arg0);
-
 	// A call the scene wired: a public method, by name, on a target object, with a fixed argument,
 	// or with the event's own value when the argument is null and the event carries one.
 	[Serializable]

@@ -28,8 +28,6 @@ namespace UnityEngine.UI {
 		public Animator animator => GetComponent<Animator> ();
 
 		public virtual void Select () {
-			if (EventSystem.current != null)
-				EventSystem.current.selected = gameObject;
 		}
 
 		// Interactable itself and under no CanvasGroup that turns interaction off.

@@ -2,14 +2,8 @@
 namespace UnityEngine {
 	public enum TextAnchor {
 		UpperLeft,
-		UpperCenter,
-		UpperRight,
 		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
+		MiddleCenter
 	}
 }
 
