@@ -120,10 +120,10 @@ public static class Program {
 		int space = argument.LastIndexOf (' '), n = 1;
 		bool numbered = space > 0 && int.TryParse (argument.Substring (space + 1), out n);
 		string name = numbered ? argument.Substring (0, space) : argument;
-		var named = UnityEngine.Object.FindObjectsOfType<Transform> ().Where (t => t.name == name);
-		bool clicked = numbered
-			? named.Where (t => t.GetComponent<Button> () == null || t.GetComponent<Button> ().interactable).Skip (n - 1).Take (1).Any (t => Host.Click (t.gameObject))
-			: named.Any (t => Host.Click (t.gameObject));
+		IEnumerable<Transform> named = UnityEngine.Object.FindObjectsOfType<Transform> ().Where (t => t.name == name);
+		if (numbered)
+			named = named.Where (t => t.GetComponent<Button> () == null || t.GetComponent<Button> ().interactable).Skip (n - 1).Take (1);
+		bool clicked = named.Any (t => Host.Click (t.gameObject));
 		Host.output.WriteLine (clicked ? "clicked " + argument : "nothing to click: " + argument);
 		Host.Step (Frame);
 	}
