@@ -845,8 +845,9 @@ public class GuiControl : MonoBehaviour
 
 		// Caps the flying coins at 30 particles, however large the score.
 		scoreGained = Var.score;
-		// reset is true, so ResetGame runs once the coin animation ends.
-		StartCoroutine(CoinFlyEffect(_pos, primaryCurencyImage.transform, true, (int)Mathf.Min(30, (float)Var.score)));
+		// For a run with coins, ResetGame runs once the coin animation ends; a run with none was
+		// reset above (ResetGame zeroes the score).
+		StartCoroutine(CoinFlyEffect(_pos, primaryCurencyImage.transform, Var.score >= 1, (int)Mathf.Min(30, (float)Var.score)));
 		DisableInteractivity();
 	}
 
@@ -928,10 +929,10 @@ public class GuiControl : MonoBehaviour
 
 	public void DoDoublePoints()
 	{
-		// Adds the plain score on top of the amount already credited in GameOver, then sets the
-		// score to the doubled amount for display. The net gain is the original score plus the
+		// GameOver already credited the plain score, so only the rest of the doubled amount is
+		// added; the score is then set to the doubled amount for display. The net gain is the
 		// doubled amount.
-		Var.totalScore += Var.score;
+		Var.totalScore += GetDoubleScoreAmount() - Var.score;
 		Var.score = GetDoubleScoreAmount();
 		Analytics.CustomEvent("doubleUp_complete", new Dictionary<string, object>
 		{
@@ -1096,7 +1097,8 @@ public class GuiControl : MonoBehaviour
 		Var.lastRaceWasLost = false;
 		if (type == GameOverType.LoseRace)
 		{
-			Var.lostRaceCount++;
+			if (!scoreAdded)
+				Var.lostRaceCount++;
 			Var.lastRaceWasLost = true;
 		}
 		
@@ -1929,7 +1931,7 @@ public class GuiControl : MonoBehaviour
 						LeanTween.value(gameObject, (float val) =>
 						{
 							perfectText.GetComponent<CanvasGroup>().alpha = val;
-						}, followPopup.alpha, 0f, 0.2f).setEaseInQuad();
+						}, perfectText.GetComponent<CanvasGroup>().alpha, 0f, 0.2f).setEaseInQuad();
 					}).id;
 				}
 				break;
@@ -1948,7 +1950,7 @@ public class GuiControl : MonoBehaviour
 						LeanTween.value(gameObject, (float val) =>
 						{
 							perfectText.GetComponent<CanvasGroup>().alpha = val;
-						}, followPopup.alpha, 0f, 0.2f).setEaseInQuad();
+						}, perfectText.GetComponent<CanvasGroup>().alpha, 0f, 0.2f).setEaseInQuad();
 					}).id;
 				}
 				break;

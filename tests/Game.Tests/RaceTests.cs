@@ -37,14 +37,15 @@ public class RaceTests {
 		Assert.DoesNotContain ("实践比赛", launches.Value[1]);
 	}
 
-	// Up the places from sixth to second: the second place's bonus (60) joins the run's coins.
+	// Up the places from sixth to second: the second place's bonus (60) joins the run's coins. The
+	// tip goes by the races lost, counted once each: this is the second, after the practice race.
 	[Fact]
 	public void ATapStartsARaceThatEndsAtTheFinishWithThePlaceBonus () {
 		string[] shows = Launch.Shows (race.Value);
 		Assert.Contains ("InGame: \"6th\"\nstate: Gameplay", shows[0]);
 		Assert.Contains ("InGame: \"5th\"", shows[1]);
 		Assert.Contains ("run coins: 25 ", shows[1]);
-		Assert.Contains ("GameOver: \"位置\" \"2nd\" \"赢得比赛\" \"奖励\" \"85\"", shows[3]);
+		Assert.Contains ("GameOver: \"位置\" \"2nd\" \"更多翻转提供更高的速度提升\" \"奖励\" \"85\"", shows[3]);
 		Assert.Contains ("state: GameOver  level: 0  coins: 175  run coins: 85 ", shows[3]);
 		Assert.Contains ("Analytics: level_complete level_index=0", race.Value);
 	}

@@ -82,12 +82,13 @@ public class ShopTests {
 	}
 
 	// Gems for an ad in the store: the back key does nothing while the video plays, then works;
-	// double coins for an ad after a race.
+	// double coins for an ad after a race: the run's coins twice, but at least 50 times the
+	// earnings multiplier (1.1 after one upgrade).
 	[Fact]
 	public void RewardedVideosPayGemsAndDoubleCoins () {
 		string output = Launch.Run (Launch.Copy (rich.Value), "wait 3", "click CloseChallengeCompletePopup", "click OpenStoreButton", "wait 1",
 			"click WatchAdButton", "key Escape", "wait 2", "key Escape", "wait 1", "show",
-			"hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "show", "click DoublePoints", "wait 5", "show");
+			"click BuyUpgradeEarnings", "hold", "wait 40", "release", "click CloseChallengeCompletePopup", "wait 2", "show", "click DoublePoints", "wait 5", "show");
 		string[] shows = Launch.Shows (output);
 		Assert.Contains ("> click WatchAdButton\nRewarded video: gems\n", output);
 		Assert.Contains ("Rewarded video watched: gems", output);
@@ -97,7 +98,7 @@ public class ShopTests {
 		Match over = Regex.Match (shows[1], @"coins: (\d+)  run coins: (\d+)");
 		Assert.Contains ("Rewarded video watched: double_coins", output);
 		int total = int.Parse (over.Groups[1].Value), run = int.Parse (over.Groups[2].Value);
-		Assert.Contains ("coins: " + (total + run) + "  run coins: 0 ", shows[2]);
+		Assert.Contains ("coins: " + (total - run + Math.Max (55, 2 * run)) + "  run coins: 0 ", shows[2]);
 	}
 
 	// A boat with powers tried for an ad from the store's daily deal (the Ducky, once the Speedboat is
