@@ -58,11 +58,13 @@ public class Billboard : MonoBehaviour
 
     void Rotate()
     {
-        if (!Camera.current)
+        // Camera.current is set only while rendering; at the other times the main camera is used.
+        Camera cam = Camera.current ? Camera.current : Camera.main;
+        if (!cam)
             return;
 
-        var camRot = Camera.current.transform.rotation;
-        var camPos = Camera.current.transform.position;
+        var camRot = cam.transform.rotation;
+        var camPos = cam.transform.position;
 
         switch (rotationType)
         {

@@ -73,7 +73,8 @@ public class CurrencyParticle : MonoBehaviour
                 break;
         }
 
-        shadowImage.sprite = image.sprite;
+        if (shadowImage)
+            shadowImage.sprite = image.sprite;
     }
 
     IEnumerator MoveToTargetSequence()

@@ -24,6 +24,8 @@ public class GameCamera : MonoBehaviour
 	internal Quaternion rotation, targetRotation;
 	private bool fovZoom;
 	private Coroutine zoomFovCoroutine;
+	private Coroutine boostCoroutine;
+	private Vector3 screenOffset;
 	private float defaultFov;
 
 	// Use this for initialization
@@ -35,8 +37,9 @@ public class GameCamera : MonoBehaviour
 		// forward; aspect 0.5 gives (0, 0.109, -0.219) in camera space.
 		float screenAspect = 0.5625f;
 		float currentAspect = (float)Screen.width / Screen.height;
-		Vector3 screenOffset = transform.TransformDirection(new Vector3(0, (screenAspect - currentAspect) * 1.75f, (currentAspect - screenAspect) * 3.5f));
-		transform.position += screenOffset;
+		// Kept in camera space, and added again wherever FixedUpdate places the camera.
+		screenOffset = new Vector3(0, (screenAspect - currentAspect) * 1.75f, (currentAspect - screenAspect) * 3.5f);
+		transform.position += transform.TransformDirection(screenOffset);
 
 		// Called before cam is assigned; it touches only the boost transforms.
 		EnableBoostEffect(0);
@@ -84,9 +87,10 @@ public class GameCamera : MonoBehaviour
 				SpeedUpEffect(20);
 				break;
 		}
-		// Each call starts its own one-second timer, so an earlier call's timer can hide a boost
-		// started later.
-		StartCoroutine(BoostParticleSequence());
+		// A new call restarts the one-second timer, so an earlier call's timer can't hide this boost.
+		if (boostCoroutine != null)
+			StopCoroutine(boostCoroutine);
+		boostCoroutine = StartCoroutine(BoostParticleSequence());
 	}
 
 	IEnumerator BoostParticleSequence()
@@ -156,7 +160,7 @@ public class GameCamera : MonoBehaviour
 		// The camera sits distance units behind targetPosition along the smoothed view direction.
 		position = targetPosition + rotation * new Vector3(0, 0, -distance);
 
-		transform.position = position;
+		transform.position = position + rotation * screenOffset;
 		transform.rotation = rotation;
 	}
 	public void ResetCamPosition()

@@ -136,7 +136,7 @@ public class OfflineBonus : MonoBehaviour
 		{
 			// The count-up runs about 0.925 seconds of real time, unaffected by time scale.
 			t += Time.unscaledDeltaTime / 0.925f;
-			Var.totalScore = (int)Mathf.Lerp((float)origScore, (float)goalPoints, t);
+			Var.totalScore = origScore + (int)Mathf.Lerp(0f, (float)(goalPoints - origScore), t);
 			pointsGained.text = Math.GetNumberWithSuffix((int)Mathf.Lerp(pointsToGain, 0f, t), 1, false, Var.suffixSize);
 			The.guiControl.Refresh();
 			yield return null;

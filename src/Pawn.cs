@@ -61,6 +61,8 @@ public class Pawn : MonoBehaviour {
     public GameEffect bigSplashPrefab = null;
     public GameEffect unsinkParticlesPrefab = null;
     public Animator crown = null;
+    // The pending hide's tween, or -1.
+    private int crownHideID = -1;
     internal ShipSkin currentSkin = null;
 
     [Header("Audio")]
@@ -659,9 +661,12 @@ public class Pawn : MonoBehaviour {
     }
 
     public virtual void EnableCrown() {
-        if (crown.gameObject.activeSelf)
+        if (crown.gameObject.activeSelf && crownHideID == -1)
             return;
 
+        // A hide still pending from DisableCrown is called off.
+        LeanTween.cancel(crownHideID);
+        crownHideID = -1;
         crown.gameObject.SetActive(true);
         crown.SetTrigger("Enable");
     }
@@ -671,9 +676,9 @@ public class Pawn : MonoBehaviour {
             return;
         
         crown.SetTrigger("Disable");
-        // Hides the crown after 0.25 s so the Disable animation can play; OnDestroy cancels the
+        // Hides the crown after 0.25 s so the Disable animation can play; EnableCrown cancels the
         // delay.
-        LeanTween.delayedCall(0.25f, () => { crown.gameObject.SetActive(false); });
+        crownHideID = LeanTween.delayedCall(0.25f, () => { crown.gameObject.SetActive(false); crownHideID = -1; }).id;
     }
 
     public virtual void ResetPlayer(float dist = 0) {

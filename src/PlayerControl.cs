@@ -112,9 +112,7 @@ public class PlayerControl : Pawn
             midAirSource.source.enabled = inAir && The.gameLogic.gameState != GameState.GameOver && The.gameLogic.gameState != GameState.GameOverCoinsCollected;
             midAirVolume = 0.1f + Mathf.Clamp(Mathf.Abs(rb.velocity.y) * 0.01f, 0, 0.4f);
         }
-        // This reads source.enabled without the null check used just above, so it relies on
-        // midAirSource.source being assigned.
-        if (midAirSource.source.enabled)
+        if (midAirSource.source && midAirSource.source.enabled)
         {
             // Multiplying by timeScale silences the loop while paused (timeScale 0) and lowers it
             // during slow motion.

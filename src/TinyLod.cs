@@ -31,7 +31,7 @@ public class TinyLod : MonoBehaviour {
 
 	void OnWillRenderObject()
 	{
-		if(meshes == null || Camera.main == null)
+		if(meshes == null || Camera.current == null)
 		{
 			return;
 		}

@@ -24,9 +24,8 @@ public class UI3DModel : MonoBehaviour {
 			{
 				if(rend != null)
 				{
-					// Copies the material every frame so the shared original is not changed; each
-					// copy replaces the previous one.
-					Material newMaterial = new Material(rend.sharedMaterial);
+					// The renderer's own copy, made once, so the shared original is not changed.
+					Material newMaterial = rend.material;
 					newMaterial.SetFloat("_Visibility", alpha);
 
 					rend.sharedMaterial = newMaterial;

@@ -161,6 +161,7 @@ public class UpgradeButton : MonoBehaviour
                 break;
             case UpgradeType.FuelCapacity:
                 Audio.PlayClip(The.sound.upgradeSounds[0], 1);
+                Var.boostLevel++;
                 break;
             case UpgradeType.Earnings:
                 Audio.PlayClip(The.sound.upgradeSounds[0], 1);

@@ -266,10 +266,11 @@ public class Var
         if (File.Exists(savePath))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(savePath, FileMode.Open);
-            SaveData saveData = (SaveData)bf.Deserialize(file);
-            saveData.ApplyData();
-            file.Close();
+            using (FileStream file = File.Open(savePath, FileMode.Open))
+            {
+                SaveData saveData = (SaveData)bf.Deserialize(file);
+                saveData.ApplyData();
+            }
         }
         else
         {
@@ -367,9 +368,11 @@ public class Var
         if (File.Exists(Application.persistentDataPath + shopSaveString))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + shopSaveString, FileMode.Open);
-            ShopData save = (ShopData)bf.Deserialize(file);
-            file.Close();
+            ShopData save;
+            using (FileStream file = File.Open(Application.persistentDataPath + shopSaveString, FileMode.Open))
+            {
+                save = (ShopData)bf.Deserialize(file);
+            }
 
             boughtShips = save.boughtShips;
         }

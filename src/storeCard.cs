@@ -408,7 +408,7 @@ public class StoreCard : MonoBehaviour {
 		case ButtonType.BuyWithGems:
 			// The balance is checked again at click time because it may have changed since the
 			// last Refresh.
-			if( Var.secondCurrency >= data.skin.price) {
+			if( data.skin && Var.secondCurrency >= data.skin.price) {
 				The.guiControl.shopMenu.BuySkin( data.skin, true);
 				The.guiControl.shopMenu.currentSkin = data.skin;
 				The.guiControl.shopMenu.SelectBoatToPlay();

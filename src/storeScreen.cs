@@ -39,6 +39,8 @@ public class StoreScreen : MenuScreen
     System.Random rnd;
 
     OfferData dailyOffer;
+    // The free offers, made on the first Refresh and reused by the later ones.
+    OfferData adOffer, offer;
 
     [Serializable]
     public class CardBackground {
@@ -154,14 +156,16 @@ public class StoreScreen : MenuScreen
         if (Var.gemsForAdsToday < Var.gemsForAdsDayMax) {
             // The ad card is built at runtime and appears only while today's ad count is under the
             // daily cap.
-            OfferData adOffer = ScriptableObject.CreateInstance<OfferData>();
+            if (adOffer == null)
+                adOffer = ScriptableObject.CreateInstance<OfferData>();
             adOffer.gems = Var.gemsForAd;
             adOffer.buttonType = StoreCard.ButtonType.WatchAd;
             GenerateCard( storeCardTemplate, adOffer, CardColorType.Purple, 1, false, freeCardsHolder, StoreCard.Design.Small, StoreCard.ButtonType.Free);
         }
 
         // Gems for time
-        OfferData offer = ScriptableObject.CreateInstance<OfferData>();
+        if (offer == null)
+            offer = ScriptableObject.CreateInstance<OfferData>();
         offer.gems = Var.gemsForTime;
         offer.buttonType = StoreCard.ButtonType.Free;
         offer.timedOffer = true;
