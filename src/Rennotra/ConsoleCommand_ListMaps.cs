@@ -13,11 +13,10 @@ public class ConsoleCommand_ListMaps : ConsoleCommand
         if(!CanExecute(inputTxt))
             return;
 
-        // SceneManager.sceneCount counts the scenes loaded now, not every scene in the build
-        // settings.
-        for(int i = 0; i < SceneManager.sceneCount; i++)
+        // Every scene in the build settings, loaded or not, by the name in its path.
+        for(int i = 0; i < SceneManager.sceneCountInBuildSettings; i++)
         {
-            var sceneName = SceneManager.GetSceneAt(i).name;
+            var sceneName = System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(i));
             Console.Log(sceneName);
         }
 
