@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine.Component and Behaviour: parts of a GameObject; a Behaviour can be switched off.
+using System.Linq;
+
 namespace UnityEngine {
 	public class Component : Object {
 		GameObject owner;
@@ -22,6 +24,10 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () {
 			return owner.GetComponent<T> ();
+		}
+
+		public T[] GetComponents<T> () {
+			return owner.components.Where (c => !c.destroyed).OfType<T> ().ToArray ();
 		}
 
 		public T GetComponentInChildren<T> () {

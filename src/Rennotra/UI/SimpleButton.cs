@@ -79,7 +79,7 @@ namespace Rennotra.UI
                 if (backgroundImage)
                 {
                     backgroundOutline = backgroundImage.GetComponent<Outline>();
-                    backgroundShadow = backgroundImage.GetComponent<Shadow>();
+                    backgroundShadow = System.Array.Find(backgroundImage.GetComponents<Shadow>(), s => !(s is Outline));
                 }
 
                 if (backgroundShadow)
@@ -91,7 +91,7 @@ namespace Rennotra.UI
                 foreach (Text t in texts)
                 {
                     Outline outline = t.GetComponent<Outline>();
-                    Shadow shadow = t.GetComponent<Shadow>();
+                    Shadow shadow = System.Array.Find(t.GetComponents<Shadow>(), s => !(s is Outline));
                     if (outline)
                         textOutlines.Add(outline);
 
@@ -105,7 +105,7 @@ namespace Rennotra.UI
                 foreach (Image i in images)
                 {
                     Outline outline = i.GetComponent<Outline>();
-                    Shadow shadow = i.GetComponent<Shadow>();
+                    Shadow shadow = System.Array.Find(i.GetComponents<Shadow>(), s => !(s is Outline));
 
                     if (outline)
                         imageOutlines.Add(outline);
@@ -290,6 +290,9 @@ namespace Rennotra.UI
 
                 if (backgroundShadow)
                     backgroundShadow.enabled = currentState.backgroundShadow;
+
+                if (backgroundOutline)
+                    backgroundOutline.enabled = currentState.backgroundOutline;
             }
 
             if (texts != null && texts.Length > 0)
