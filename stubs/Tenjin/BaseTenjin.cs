@@ -1,4 +1,4 @@
-// Stand-in for the Tenjin SDK's attribution component, the type src/tenjin.cs keeps its instances as; the game calls none of its members.
+// Stand-in for the Tenjin SDK's attribution component, the type src/Tenjin.cs keeps its instances as; the game calls none of its members.
 using UnityEngine;
 
 public class BaseTenjin : MonoBehaviour {
