@@ -1317,17 +1317,17 @@ public class GuiControl : MonoBehaviour
 				// Fraction of the level covered, found from the player's z position. Example: z
 				// 300 over a level distance of 1000 gives 0.3, which falls in the 20 to 40 percent
 				// band.
-				float _levelLength = (float)(The.playerControl.transform.position.z / Var.levelCompleteDistance);
+				float _levelProgress = (float)(The.playerControl.transform.position.z / Var.levelCompleteDistance);
 				int _intertitialPoints = Var.interstitialGain0to20;
-				if (_levelLength < 0.2f)
+				if (_levelProgress < 0.2f)
 					_intertitialPoints = Var.interstitialGain0to20;
-				else if (_levelLength < 0.4f)
+				else if (_levelProgress < 0.4f)
 					_intertitialPoints = Var.intersitialGain20to40;
-				else if (_levelLength < 0.6f)
+				else if (_levelProgress < 0.6f)
 					_intertitialPoints = Var.interstitialGain40to60;
-				else if (_levelLength < 0.8f)
+				else if (_levelProgress < 0.8f)
 					_intertitialPoints = Var.interstitialGain60to80;
-				else if (_levelLength < 1f)
+				else if (_levelProgress < 1f)
 					_intertitialPoints = Var.interstitialGain80to100;
 				else if (The.gameLogic.gameOverType == GameOverType.LoseRace || The.gameLogic.gameOverType == GameOverType.WinRace)
 					_intertitialPoints = Var.interstitialGain100;
