@@ -25,33 +25,33 @@ public class ParticleSystemExtended : MonoBehaviour
 		{
 			return;
 		}
-		int particles = system.GetParticles(this.particles);
+		int particleCount = system.GetParticles(this.particles);
 		ParticleSystem.CollisionModule collision = system.collision;
 		if (collision.enabled && sphereColliders != null && sphereColliders.Count > 0)
 		{
-			for (int i = 0; i < particles; i++)
+			for (int i = 0; i < particleCount; i++)
 			{
 				ParticleSystem.Particle particle = this.particles[i];
 				// The particle's collision radius is the module's radius scale, times its current
 				// size when dynamic sizing is on.
-				float num = collision.radiusScale;
+				float particleRadius = collision.radiusScale;
 				if (useDynamicParticleSize)
 				{
-					num *= particle.GetCurrentSize(system);
+					particleRadius *= particle.GetCurrentSize(system);
 				}
 				foreach (SphereCollider sphereCollider in sphereColliders)
 				{
 					// Sphere centre in world space, using the collider's offset rotated by its
 					// transform; scale is not applied.
-					Vector3 vector = sphereCollider.transform.position + sphereCollider.transform.rotation * sphereCollider.center;
-					if (!(Vector3.Distance(particle.position, vector) < sphereCollider.radius + num))
+					Vector3 sphereCenter = sphereCollider.transform.position + sphereCollider.transform.rotation * sphereCollider.center;
+					if (!(Vector3.Distance(particle.position, sphereCenter) < sphereCollider.radius + particleRadius))
 					{
 						continue;
 					}
-					Vector3 normalized = (particle.position - vector).normalized;
+					Vector3 outward = (particle.position - sphereCenter).normalized;
 					// Particles are placed exactly on the enlarged sphere surface along the
 					// outward direction.
-					this.particles[i].position = vector + normalized * (sphereCollider.radius + num);
+					this.particles[i].position = sphereCenter + outward * (sphereCollider.radius + particleRadius);
 					ParticleSystem.MinMaxCurve bounce = collision.bounce;
 					// A bounce of zero leaves velocity as it was; otherwise velocity is replaced
 					// by an outward one of the bounce speed, supporting only constant and
@@ -61,10 +61,10 @@ public class ParticleSystemExtended : MonoBehaviour
 						switch (bounce.mode)
 						{
 						case ParticleSystemCurveMode.Constant:
-							this.particles[i].velocity = normalized * bounce.constant;
+							this.particles[i].velocity = outward * bounce.constant;
 							break;
 						case ParticleSystemCurveMode.TwoConstants:
-							this.particles[i].velocity = normalized * Random.Range(bounce.constantMin, bounce.constantMax);
+							this.particles[i].velocity = outward * Random.Range(bounce.constantMin, bounce.constantMax);
 							break;
 						}
 					}
@@ -87,7 +87,7 @@ public class ParticleSystemExtended : MonoBehaviour
 				}
 			}
 		}
-		system.SetParticles(this.particles, particles);
+		system.SetParticles(this.particles, particleCount);
 	}
 
 	private void Init()
