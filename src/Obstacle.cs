@@ -35,12 +35,12 @@ public class Obstacle : MonoBehaviour
 		{
 			createdObject = Object.Instantiate(obstacleObject, base.transform);
 			createdObject.transform.localPosition = Vector3.zero;
-			Animator component = createdObject.GetComponent<Animator>();
-			if ((bool)component)
+			Animator animator = createdObject.GetComponent<Animator>();
+			if (animator)
 			{
 				// Starting the Bob loop at a random normalized time keeps neighbouring obstacles
 				// out of step.
-				component.Play("Bob", 0, Random.value);
+				animator.Play("Bob", 0, Random.value);
 			}
 			// Any missing level or component here is caught and logged, leaving the default mesh
 			// and material.
@@ -63,14 +63,14 @@ public class Obstacle : MonoBehaviour
 			body = GetComponentInChildren<Rigidbody>();
 			// Kinematic bodies are ignored; only a physics-driven body is registered as a track
 			// end point.
-			if ((bool)body && body.isKinematic)
+			if (body && body.isKinematic)
 			{
 				body = null;
 			}
-			if ((bool)body)
+			if (body)
 			{
 				parentTrack = base.transform.GetComponentInParent<TrackScript>();
-				if ((bool)parentTrack)
+				if (parentTrack)
 				{
 					parentTrack.endPoints.Add(body.transform);
 				}
