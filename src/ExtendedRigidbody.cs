@@ -41,7 +41,7 @@ public class ExtendedRigidbody : MonoBehaviour
 					{
 						// The int overload of Random.Range excludes the max, so the index stays in
 						// range.
-						GameSound newSound = Audio.PlayClipAt(set.sounds[(int)(UnityEngine.Random.Range(0, set.sounds.Length))], contact.point, 1, 1, true);
+						GameSound newSound = Audio.PlayClipAt(set.sounds[UnityEngine.Random.Range(0, set.sounds.Length)], contact.point, 1, 1, true);
 						
 						if (newSound != null)
 						{
