@@ -433,22 +433,22 @@ public class Pawn : MonoBehaviour {
     private float GetForceSpeed() {
         // The bonus grows linearly from 0 to 2.5 over levelCompleteDistance past
         // boostCancelDistance. Halfway there, force = speed * (6 + 1.25) + perfectBoost.
-        float distance = Mathf.Lerp(0, distanceBoostMax, Mathf.Clamp01((float)((transform.position.z - boostCancelDistance) / Var.levelCompleteDistance)));
-        return speed * (speedMultiplier + distance) + perfectBoost;
+        float distanceBoost = Mathf.Lerp(0, distanceBoostMax, Mathf.Clamp01((float)((transform.position.z - boostCancelDistance) / Var.levelCompleteDistance)));
+        return speed * (speedMultiplier + distanceBoost) + perfectBoost;
     }
     private void CollideWithTrackSide() {
         if (inAir)
             return;
 
-        float trackWidth = Var.trackWidth * 0.5f;
+        float halfTrackWidth = Var.trackWidth * 0.5f;
         Vector3 position = transform.position;
         Vector3 velocity = rb.velocity;
         float sign = Mathf.Sign(transform.position.x);
         if (inAir) {
-            position.x = trackWidth * sign;
+            position.x = halfTrackWidth * sign;
             velocity.x = 0; 
         } else {
-            position.x = trackWidth * sign;
+            position.x = halfTrackWidth * sign;
             if ((sign < 0 && rb.velocity.x < 0) || (sign > 0 && rb.velocity.x > 0)) {
                 if ((direction < 0 && sign < 0) || (direction > 0 && sign > 0)) {
                     direction = 0;
@@ -488,11 +488,11 @@ public class Pawn : MonoBehaviour {
             float t = (float)(rayRows - i) / rayRows;
             Vector3 position = Vector3.Lerp(start, end, t);
         
-            if (Physics.Raycast(position, transform.up, out RaycastHit doubleJumpCheck, capsuleCollider.radius + 0.1f, The.gameLogic.solidLayers)) {
-                TrackScript tp = GetTrackPiece(doubleJumpCheck.collider.gameObject);
+            if (Physics.Raycast(position, transform.up, out RaycastHit ceilingHit, capsuleCollider.radius + 0.1f, The.gameLogic.solidLayers)) {
+                TrackScript tp = GetTrackPiece(ceilingHit.collider.gameObject);
                 // A hit on water above the boat means it is underwater, so it sinks; any other hit
                 // is a solid crash.
-                if (tp && tp.isWater && doubleJumpCheck.collider.gameObject != gameObject) {
+                if (tp && tp.isWater && ceilingHit.collider.gameObject != gameObject) {
                     Crash(CrashType.Sinking);
                 } else {
                     Crash(CrashType.Generic);
@@ -536,8 +536,8 @@ public class Pawn : MonoBehaviour {
         // A crashed boat stops colliding with water meshes so it can sink through them or tumble
         // freely.
         foreach (TrackScript tp in The.generateTrack.waterPieces) {
-            foreach (Collider meshCollider in myColliders) {
-                Physics.IgnoreCollision(tp.meshCollider, meshCollider);
+            foreach (Collider col in myColliders) {
+                Physics.IgnoreCollision(tp.meshCollider, col);
             }
         }
 
@@ -778,10 +778,10 @@ public class Pawn : MonoBehaviour {
 
         // ----- Land on other object -----
         if (!crashed) {
-            JumpRamp cp = collision.collider.GetComponent<JumpRamp>();
+            JumpRamp ramp = collision.collider.GetComponent<JumpRamp>();
 
             if (inAir) {
-                if (hitPiece || cp) {
+                if (hitPiece || ramp) {
                     inAir = false;
                     Landing();
                 }
@@ -795,13 +795,13 @@ public class Pawn : MonoBehaviour {
                 
                 // A ramp only boosts when touched before its far edge (z + 1). The early return
                 // skips splash and flip reset for that contact.
-                if (cp && transform.position.z < cp.transform.position.z + 1) {
-                    Vector3 forwardForce = cp.direction.rotation * Vector3.forward;
+                if (ramp && transform.position.z < ramp.transform.position.z + 1) {
+                    Vector3 forwardForce = ramp.direction.rotation * Vector3.forward;
 
                     rb.velocity += forwardForce * Time.fixedDeltaTime * 10;
                     rb.position += forwardForce * Time.fixedDeltaTime * 5;
                     
-                    cp.Use(this);
+                    ramp.Use(this);
 
                     return;
                 }
