@@ -944,9 +944,9 @@ public class PlayerControl : Pawn
                     //Particle effect
                     if (perfectSplashPrefab)
                     {
-                        GameEffect temp = Instantiate(perfectSplashPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
-                        temp.transform.SetParent(transform);
-                        temp.SetParticleColor(The.generateTrack.particleGradient);
+                        GameEffect splash = Instantiate(perfectSplashPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
+                        splash.transform.SetParent(transform);
+                        splash.SetParticleColor(The.generateTrack.particleGradient);
                     }
 
                     //GuiControl popups for the player to see
@@ -990,10 +990,10 @@ public class PlayerControl : Pawn
 
         RollDirection rollDir = RollDirection.None;
 
-        GameEffect po = Instantiate(bigSplashPrefab, new Vector3(transform.position.x, groundHeight, transform.position.z), Quaternion.Euler(0, direction, 0)) as GameEffect;
+        GameEffect splash = Instantiate(bigSplashPrefab, new Vector3(transform.position.x, groundHeight, transform.position.z), Quaternion.Euler(0, direction, 0)) as GameEffect;
 
-        po.transform.SetParent(transform);
-        po.SetParticleColor(The.generateTrack.particleGradient);
+        splash.transform.SetParent(transform);
+        splash.SetParticleColor(The.generateTrack.particleGradient);
 
         // Random roll: above 0.65 rolls left, 0.35–0.65 rolls right, and anything lower rolls none
         // (no roll).
@@ -1035,10 +1035,10 @@ public class PlayerControl : Pawn
         // Pops the boat out at 14 upward and half its pre-sink forward speed.
         rb.velocity = new Vector3(rb.velocity.x, 14, oldSpeed * 0.5f);
 
-        GameEffect o = Instantiate(unsinkParticlesPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
+        GameEffect unsinkEffect = Instantiate(unsinkParticlesPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
 
-        o.transform.SetParent(transform);
-        o.SetParticleColor(The.generateTrack.particleGradient);
+        unsinkEffect.transform.SetParent(transform);
+        unsinkEffect.SetParticleColor(The.generateTrack.particleGradient);
 
         float roll = 0;
         float rollMult = 0;
