@@ -152,11 +152,11 @@ public class BotBoat : Pawn
                 return;
             }
 
-            ShipSkin s = The.generateTrack.currentlevel.regularRacers[i];
+            ShipSkin skin = The.generateTrack.currentlevel.regularRacers[i];
 
             // An entry of -1 in usedSkins keeps "SailingBoat" skins off bots, and bots never copy
             // the player's selected ship.
-            if (s.name == Var.selectedShipName || (usedSkins.Contains(-1) && s.name.Contains("SailingBoat")))
+            if (skin.name == Var.selectedShipName || (usedSkins.Contains(-1) && skin.name.Contains("SailingBoat")))
             {
                 // There is no return here, but the else branch is skipped, so this call makes the
                 // only pick.
@@ -165,7 +165,7 @@ public class BotBoat : Pawn
             }
             else
             {
-                SetSkin(s);
+                SetSkin(skin);
                 usedSkins.Enqueue(i);
                 usedSkins.Dequeue();
             }
