@@ -55,8 +55,8 @@ public class CurrencyParticle : MonoBehaviour
 
         if (shadowImage)
         {
-            float v = transform.localPosition.z * 0.003f;
-            shadowImage.transform.position = new Vector3(transform.position.x + v * 0.3f, transform.position.y + v, transform.parent.position.z);
+            float shadowOffset = transform.localPosition.z * 0.003f;
+            shadowImage.transform.position = new Vector3(transform.position.x + shadowOffset * 0.3f, transform.position.y + shadowOffset, transform.parent.position.z);
             shadowImage.color = new Color(0, 0, 0, (.5f - Mathf.Abs(transform.localPosition.z) * 0.001f * image.color.a) * .2f);
         }
     }
