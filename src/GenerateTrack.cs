@@ -178,12 +178,12 @@ public class GenerateTrack : MonoBehaviour
         // Counts completed cycles of normal levels plus one bonus level. Example: 4 normal levels
         // and startingLevel 11 give level index 1 and cycle 2, so bonusPieces1 and bonusPieces2
         // join the pool. It always uses Var.startingLevel, even when the debug level id is used.
-        int somethingToPickTheCorrectBonusPiece = Var.startingLevel / (normalLevels.Length + 1);
+        int completedCycles = Var.startingLevel / (normalLevels.Length + 1);
 
         if (currentLevelId == normalLevels.Length)
         {
             //This case happens once per cycle, because of the modulo on currentLevel
-            currentlevel = bonusLevels[somethingToPickTheCorrectBonusPiece % bonusLevels.Length];
+            currentlevel = bonusLevels[completedCycles % bonusLevels.Length];
         }
         else
         {
@@ -192,32 +192,32 @@ public class GenerateTrack : MonoBehaviour
 
         allTrackPieces.AddRange(currentlevel.levelTrackPieces);
 
-        if (somethingToPickTheCorrectBonusPiece >= 1)
+        if (completedCycles >= 1)
         {
             allTrackPieces.AddRange(bonusPieces1);
         }
 
-        if (somethingToPickTheCorrectBonusPiece >= 2)
+        if (completedCycles >= 2)
         {
             allTrackPieces.AddRange(bonusPieces2);
         }
 
-        if (somethingToPickTheCorrectBonusPiece >= 3)
+        if (completedCycles >= 3)
         {
             allTrackPieces.AddRange(bonusPieces3);
         }
 
-        if (somethingToPickTheCorrectBonusPiece >= 4)
+        if (completedCycles >= 4)
         {
             allTrackPieces.AddRange(bonusPieces4);
         }
 
-        if (somethingToPickTheCorrectBonusPiece >= 5)
+        if (completedCycles >= 5)
         {
             allTrackPieces.AddRange(bonusPieces5);
         }
 
-        if (somethingToPickTheCorrectBonusPiece >= 6)
+        if (completedCycles >= 6)
         {
             allTrackPieces.AddRange(bonusPieces6);
         }
@@ -257,8 +257,8 @@ public class GenerateTrack : MonoBehaviour
         if (currentlevel.dock)
         {
             WaterDock levelDock = Instantiate(currentlevel.dock, trackParent);
-            Vector3 playerTr = The.playerControl.transform.position;
-            levelDock.transform.position = new Vector3(playerTr.x - 1, 0, playerTr.z + 0.5f);
+            Vector3 playerPos = The.playerControl.transform.position;
+            levelDock.transform.position = new Vector3(playerPos.x - 1, 0, playerPos.z + 0.5f);
         }
         The.racingControl.racersSpawned = 0;
         int i = 1;
@@ -424,10 +424,10 @@ public class GenerateTrack : MonoBehaviour
         }
 
         // Environment pieces keep the prefab's rotation, unlike track pieces.
-        TrackScript pos     = Instantiate(piece, envEndPoint, piece.transform.rotation);
+        TrackScript envPiece = Instantiate(piece, envEndPoint, piece.transform.rotation);
         
-        envEndPoint         = pos.endPoint.position;
-        pos.transform.parent = trackParent;
+        envEndPoint         = envPiece.endPoint.position;
+        envPiece.transform.parent = trackParent;
 
         // Re-combines every static renderer under trackParent after each environment piece,
         // including earlier ones.
@@ -680,11 +680,11 @@ public class GenerateTrack : MonoBehaviour
     /// <returns></returns>
     public Vector3 GetHorizonAppearPosition(Vector3 globalPos, float offset = -300, float nearDistance = 100, float farDistance = 2000)
     {
-        float xd = Mathf.Abs(globalPos.z - The.gameCamera.transform.position.z);
+        float zDistance = Mathf.Abs(globalPos.z - The.gameCamera.transform.position.z);
 
         // InverseLerp clamps, so objects nearer than nearDistance get no offset and those beyond
         // farDistance get the full curve value.
-        float t = Mathf.InverseLerp(nearDistance, farDistance, xd);
+        float t = Mathf.InverseLerp(nearDistance, farDistance, zDistance);
 
         float s = Mathf.Lerp(0, offset, objectAppearCurve.Evaluate(t));
         
