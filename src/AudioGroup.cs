@@ -65,13 +65,13 @@ public class AudioGroup : ScriptableObject {
     /// </summary>
     public AudioClip GetClip(float velocity) {
         var inverseLerp = 0f; // assume 0 for now, so we avoid nulls
-        var clipIndex = clipList.Length - 1;
+        var lastClipIndex = clipList.Length - 1;
 
         // Check error condition - divide by zero prevention
         if (minVelocity - maxVelocity != 0)
             inverseLerp = Mathf.InverseLerp(minVelocity, maxVelocity, velocity);
 
-        var clipPosition = Mathf.Lerp(0, clipIndex, inverseLerp);
+        var clipPosition = Mathf.Lerp(0, lastClipIndex, inverseLerp);
         // The cast truncates, so the last clip is reached only at velocity ≥ maxVelocity.
         return clipList[(int) clipPosition];
     }
