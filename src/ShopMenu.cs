@@ -360,7 +360,7 @@ public class ShopMenu : MenuScreen
 
 	public UIShipSkin CreateShopObject (Transform parent, ShipSkin ship, CanvasGroup CGroup = null)
 	{
-		UIShipSkin newSkin = Instantiate(skinTemplate, parent) as UIShipSkin;
+		UIShipSkin newSkin = Instantiate(skinTemplate, parent);
 		newSkin.transform.localPosition = Vector3.zero;
 		newSkin.transform.localRotation = Quaternion.identity;
 		newSkin.transform.localScale = Vector3.one;

@@ -66,7 +66,7 @@ public class UIShipSkin : MonoBehaviour {
 
 		foreach (BoatPower p in skin.powers) {
 			if (p.type != BoatPower.Type.None) {
-				PowerDescription desc = (PowerDescription)Instantiate (powerDescTemplate, powerDescriptionHolder);
+				PowerDescription desc = Instantiate (powerDescTemplate, powerDescriptionHolder);
 				desc.transform.localPosition = Vector3.zero;
 				desc.transform.localScale = Vector3.one;
 
@@ -112,7 +112,7 @@ public class UIShipSkin : MonoBehaviour {
 		// The model is created once; later refreshes only update texts, background and textures.
 		if(!graphics)
 		{
-			graphics = ((ShipSkin)Instantiate(skin,graphicsHolder)).transform;
+			graphics = Instantiate(skin,graphicsHolder).transform;
 			graphics.localPosition = skin.uiOffset;
 			graphics.localRotation = Quaternion.identity;
 			graphics.localScale = Vector3.one * skin.uiScale;
