@@ -40,7 +40,7 @@ public class StoreScreen : MenuScreen
 
     OfferData dailyOffer;
     // The free offers, made on the first Refresh and reused by the later ones.
-    OfferData adOffer, offer;
+    OfferData adOffer, gemsForTimeOffer;
 
     [Serializable]
     public class CardBackground {
@@ -164,13 +164,13 @@ public class StoreScreen : MenuScreen
         }
 
         // Gems for time
-        if (offer == null)
-            offer = ScriptableObject.CreateInstance<OfferData>();
-        offer.gems = Var.gemsForTime;
-        offer.buttonType = StoreCard.ButtonType.Free;
-        offer.timedOffer = true;
-        offer.offerWaitTimeHours = Var.freeGemsWaitTime;
-        GenerateCard( storeCardTemplate, offer, CardColorType.Purple, 1, false, freeCardsHolder, StoreCard.Design.Small, StoreCard.ButtonType.Free);
+        if (gemsForTimeOffer == null)
+            gemsForTimeOffer = ScriptableObject.CreateInstance<OfferData>();
+        gemsForTimeOffer.gems = Var.gemsForTime;
+        gemsForTimeOffer.buttonType = StoreCard.ButtonType.Free;
+        gemsForTimeOffer.timedOffer = true;
+        gemsForTimeOffer.offerWaitTimeHours = Var.freeGemsWaitTime;
+        GenerateCard( storeCardTemplate, gemsForTimeOffer, CardColorType.Purple, 1, false, freeCardsHolder, StoreCard.Design.Small, StoreCard.ButtonType.Free);
 
         // Remove ads
         if (Var.adsEnabled) {
