@@ -442,9 +442,9 @@ public class StoreCard : MonoBehaviour {
 	IEnumerator TimerCoroutine() {
 		// The stored value is a Windows file time. It is read as such, and the result of the
 		// DateTime constructor on the line before is overwritten.
-		long _timeSinceLastSession = Int64.Parse( PlayerPrefs.GetString( "lastGemsTime", "0"));
-		DateTime _rewardTime = new DateTime( _timeSinceLastSession);
-		_rewardTime = DateTime.FromFileTime (_timeSinceLastSession);
+		long _lastGemsTime = Int64.Parse( PlayerPrefs.GetString( "lastGemsTime", "0"));
+		DateTime _rewardTime = new DateTime( _lastGemsTime);
+		_rewardTime = DateTime.FromFileTime (_lastGemsTime);
 		_rewardTime = _rewardTime.AddHours (data.offerWaitTimeHours);
 
 		// Each second the remaining time is shown as hh:mm:ss. The Hours component wraps at 24, so
