@@ -179,10 +179,10 @@ public class UpgradeButton : MonoBehaviour
             upgrade.Refresh();
         }
         The.guiControl.primaryCurrencyText.text = Math.GetNumberWithSuffix(Var.totalScore, 2, false, Var.suffixSize);
-        var f = Instantiate<GameEffect>(upgradeEffect, The.guiControl.transform).transform;
-        f.position = levelText.transform.position;
-        f.parent = transform;
-        f.gameObject.SetActive(true);
+        var effect = Instantiate<GameEffect>(upgradeEffect, The.guiControl.transform).transform;
+        effect.position = levelText.transform.position;
+        effect.parent = transform;
+        effect.gameObject.SetActive(true);
         DisableFreeGraphics();
     }
 }
