@@ -601,9 +601,8 @@ public class ShopMenu : MenuScreen
 				return "FOLLOW";
 
 			default:
-				float n = currentSkin.price;
-				float num = Var.suffixSize;
-				string numberWithSuffix = Rennotra.Math.Math.GetNumberWithSuffix(n, 1, false, num, false);
+				float price = currentSkin.price;
+				string numberWithSuffix = Rennotra.Math.Math.GetNumberWithSuffix(price, 1, false, Var.suffixSize, false);
 				priceText.text = numberWithSuffix;
 				return numberWithSuffix;
 		}
