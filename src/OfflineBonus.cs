@@ -51,12 +51,12 @@ public class OfflineBonus : MonoBehaviour
 			{
 				// Across a year boundary the streak continues only from the last day of the stored
 				// year to January 1st.
-				int num = 365;
+				int lastDayOfStoredYear = 365;
 				if (DateTime.IsLeapYear(Var.currentYear))
 				{
-					num = 366;
+					lastDayOfStoredYear = 366;
 				}
-				if (Var.lastDay == num && dayOfYear == 1)
+				if (Var.lastDay == lastDayOfStoredYear && dayOfYear == 1)
 				{
 					AddDayInARow();
 				}
@@ -86,16 +86,16 @@ public class OfflineBonus : MonoBehaviour
 	private void AddOfflinePoints()
 	{
 		// "-1" marks that no session end was ever saved, so there is no offline reward yet.
-		long num = long.Parse(PlayerPrefs.GetString("lastSessionTime", "-1"));
-		if (num == -1)
+		long lastSessionTime = long.Parse(PlayerPrefs.GetString("lastSessionTime", "-1"));
+		if (lastSessionTime == -1)
 		{
 			return;
 		}
 		// FILETIME counts 100 ns ticks, so dividing by 10,000,000 gives seconds.
-		float num2 = (DateTime.Now.ToFileTime() - num) / 10000000L;
+		float secondsAway = (DateTime.Now.ToFileTime() - lastSessionTime) / 10000000L;
 		// Offline hours are capped at 24; for example 30 hours away pays like 24.
-		float b = Mathf.Min(24f, num2 / 3600f);
-		pointsToGain = Mathf.RoundToInt(Var.GetOfflineCoinAmount() * b);
+		float hoursAway = Mathf.Min(24f, secondsAway / 3600f);
+		pointsToGain = Mathf.RoundToInt(Var.GetOfflineCoinAmount() * hoursAway);
 		if (pointsToGain >= 1f)
 		{
 			pointsGained.text = Math.GetNumberWithSuffix(pointsToGain, 1, false, Var.suffixSize);
