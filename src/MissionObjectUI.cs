@@ -47,7 +47,7 @@ public class MissionObjectUI : MonoBehaviour
     [HideInInspector]
     public int reward;
 
-    private int objectCount;
+    private int missionNumber;
 
 	/// <summary>
 	/// id is 1-based and is used only as the mission number in analytics. The old value comes from
@@ -57,7 +57,7 @@ public class MissionObjectUI : MonoBehaviour
 	{
         challangeOldValue = challangeCurrentValue;
         SetDistanceSlider((float)(challangeOldValue / challangeCompleteValue), distanceSlider);
-        objectCount = id;
+        missionNumber = id;
 
         completionPercent.text = challangeOldValue.ToString("F0") + "/" + challangeCompleteValue.ToString("F0");
         rewardText.text = reward.ToString("F0");
@@ -122,7 +122,7 @@ public class MissionObjectUI : MonoBehaviour
             var _completeData = new Dictionary<string, object>
             {
                 { "Set number", Var.missionsSeen },
-                { "Mission number", objectCount.ToString() },
+                { "Mission number", missionNumber.ToString() },
                 { "Mission objective", challenge.ToString() }
             };
             Analytics.CustomEvent("mission_completed", _completeData);
