@@ -170,17 +170,17 @@ public class MissionScreen : MenuScreen
 
     public bool AllMissionsComplete()
     {
-        var _r = true;
+        var _allComplete = true;
         foreach(var m in missions)
         {
             if(m.challangeCurrentValue < m.challangeCompleteValue)
             {
-                _r = false;
+                _allComplete = false;
                 break;
             }
         }
 
-        return _r;
+        return _allComplete;
     }
 
     void HardRefresh()
@@ -310,7 +310,7 @@ public class MissionScreen : MenuScreen
 
         for (int i = 0; i < 3; i++)
         {
-            var _m = Instantiate(missionTemplate, missionTemplate.transform.position, Quaternion.identity) as MissionObjectUI;
+            var _m = Instantiate(missionTemplate, missionTemplate.transform.position, Quaternion.identity);
             _m.transform.SetParent(missionHolder);
             _m.transform.localScale = Vector3.one;
             _m.gameObject.SetActive(true);
