@@ -103,11 +103,11 @@ public class OptionsMenu : MenuScreen
 	/// With trigger, the animator transitions via On or Off triggers; without it, the state is
 	/// jumped to directly, as when the menu opens.
 	/// </summary>
-	private void ToggleAnimator(Animator anim, bool t, bool trigger)
+	private void ToggleAnimator(Animator anim, bool isOn, bool trigger)
 	{
 		if (trigger)
 		{
-			if (t)
+			if (isOn)
 			{
 				anim.SetTrigger("On");
 			}
@@ -116,7 +116,7 @@ public class OptionsMenu : MenuScreen
 				anim.SetTrigger("Off");
 			}
 		}
-		else if (t)
+		else if (isOn)
 		{
 			anim.Play("On");
 		}
