@@ -24,21 +24,21 @@ namespace Rennotra.Misc
                 gameObject.SetActive(false);
             }
 
-            T unityObject1 = UnityEngine.Object.Instantiate<T>(unityObject);
+            T clone = UnityEngine.Object.Instantiate<T>(unityObject);
 
-            if ((UnityEngine.Object)unityObject1 == (UnityEngine.Object)null)
-                throw new System.Exception("Failed to instantiate Object " + (object)unityObject);
+            if (clone == null)
+                throw new System.Exception("Failed to instantiate Object " + unityObject);
 
             if (beforeAwake != null)
-                beforeAwake(unityObject1);
+                beforeAwake(clone);
 
             // Restores the source first, then gives the clone the source's original active state.
             // An inactive source therefore yields an inactive clone.
             if (gameObject != null)
                 gameObject.SetActive(original);
 
-            gameObject = unityObject1 as GameObject;
-            component = unityObject1 as Component;
+            gameObject = clone as GameObject;
+            component = clone as Component;
 
             if (gameObject == null && component != null)
                 gameObject = component.gameObject;
@@ -46,7 +46,7 @@ namespace Rennotra.Misc
             if (gameObject != null)
                 gameObject.SetActive(original);
 
-            return unityObject1;
+            return clone;
         }
     }
 }
