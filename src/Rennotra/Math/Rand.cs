@@ -37,10 +37,10 @@ namespace Rennotra.Math {
             List<int> list = new List<int>();
             int j = 0;
             while (j < count) {
-                int num = rand.Next(min, max);
-                if (list.Contains(num))
+                int index = rand.Next(min, max);
+                if (list.Contains(index))
                     continue;
-                list.Add(num);
+                list.Add(index);
                 j++;
             }
             return list;

@@ -101,9 +101,9 @@ namespace Rennotra.UI
 
         protected void ApplyShadowZeroAlloc(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
         {
-            int i = verts.Count * 2;
-            if (verts.Capacity < i)
-                verts.Capacity = i;
+            int neededCapacity = verts.Count * 2;
+            if (verts.Capacity < neededCapacity)
+                verts.Capacity = neededCapacity;
 
             // For each vertex, an untouched copy is appended at the end and the one in place
             // becomes the shadow. Shadows therefore draw first and sit behind the graphic.
@@ -115,14 +115,14 @@ namespace Rennotra.UI
                 position.x += x;
                 position.y += y;
                 uiVertex.position = position;
-                Color32 color2 = color;
+                Color32 shadowColor = color;
                 if (m_UseGraphicAlpha)
                 {
                     // Example: shadow alpha 128 with vertex alpha 255 stays 128, and with vertex
                     // alpha 0 it becomes 0.
-                    color2.a = (byte)(color2.a * verts[j].color.a / 255);
+                    shadowColor.a = (byte)(shadowColor.a * verts[j].color.a / 255);
                 }
-                uiVertex.color = color2;
+                uiVertex.color = shadowColor;
                 verts[j] = uiVertex;
             }
         }
@@ -137,9 +137,9 @@ namespace Rennotra.UI
 
         protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
         {
-            int i = verts.Count * 2;
-            if (verts.Capacity < i)
-                verts.Capacity = i;
+            int neededCapacity = verts.Count * 2;
+            if (verts.Capacity < neededCapacity)
+                verts.Capacity = neededCapacity;
 
             this.ApplyShadowZeroAlloc(verts, color, start, end, x, y);
         }
