@@ -12,11 +12,11 @@ public static class Prefs
 	public static bool soundEnabled = true;
 	public static bool musicEnabled = true;
 	
-	public static DateTime TimeFromBinary(string sourceString)
+	public static DateTime TimeFromBinary(string key)
     {
 		// A missing key falls back to the current local time. The stored string must be an Int64
 		// written by DateTime.ToBinary.
-		return DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(sourceString, CurrentBinaryTimeString())));
+		return DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(key, CurrentBinaryTimeString())));
     }
 	
 	public static string CurrentBinaryTimeString()

@@ -252,9 +252,9 @@ namespace Rennotra.UI
         /// <summary>
         /// true shows onState and false shows offState.
         /// </summary>
-        virtual public void SetToggleGraphics(bool testBool)
+        virtual public void SetToggleGraphics(bool isOn)
         {
-            if (testBool) SetEnabled();
+            if (isOn) SetEnabled();
             else SetDisabled();
         }
 
