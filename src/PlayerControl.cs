@@ -944,7 +944,7 @@ public class PlayerControl : Pawn
                     //Particle effect
                     if (perfectSplashPrefab)
                     {
-                        GameEffect splash = Instantiate(perfectSplashPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
+                        GameEffect splash = Instantiate(perfectSplashPrefab, transform.position, Quaternion.Euler(0, direction, 0));
                         splash.transform.SetParent(transform);
                         splash.SetParticleColor(The.generateTrack.particleGradient);
                     }
@@ -990,7 +990,7 @@ public class PlayerControl : Pawn
 
         RollDirection rollDir = RollDirection.None;
 
-        GameEffect splash = Instantiate(bigSplashPrefab, new Vector3(transform.position.x, groundHeight, transform.position.z), Quaternion.Euler(0, direction, 0)) as GameEffect;
+        GameEffect splash = Instantiate(bigSplashPrefab, new Vector3(transform.position.x, groundHeight, transform.position.z), Quaternion.Euler(0, direction, 0));
 
         splash.transform.SetParent(transform);
         splash.SetParticleColor(The.generateTrack.particleGradient);
@@ -1035,7 +1035,7 @@ public class PlayerControl : Pawn
         // Pops the boat out at 14 upward and half its pre-sink forward speed.
         rb.velocity = new Vector3(rb.velocity.x, 14, oldSpeed * 0.5f);
 
-        GameEffect unsinkEffect = Instantiate(unsinkParticlesPrefab, transform.position, Quaternion.Euler(0, direction, 0)) as GameEffect;
+        GameEffect unsinkEffect = Instantiate(unsinkParticlesPrefab, transform.position, Quaternion.Euler(0, direction, 0));
 
         unsinkEffect.transform.SetParent(transform);
         unsinkEffect.SetParticleColor(The.generateTrack.particleGradient);
